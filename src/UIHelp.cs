@@ -1,0 +1,216 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Tutorial steps: SetState shows a tip after a delay, and Update waits for that step's input
+/// before requesting the next.
+/// </summary>
+public class UIHelp : MonoBehaviour {
+
+	private UserInputControl UserInputControlScript;
+	public GameObject[] TipsGameObject;
+	float preValue;
+	/// <summary>
+	/// Set once a transition is requested, so Update starts no second SetState while the delay
+	/// runs.
+	/// </summary>
+	bool flag;
+	float startTime;
+	int currentState = -1;
+
+
+	void Start () {
+		currentState = -1;
+		UserInputControlScript = GameObject.Find("UserInputControl").GetComponent<UserInputControl>();
+		// All tips start hidden; SetState turns them on one at a time.
+		for(int i=0;i<TipsGameObject.GetLength(0);i++)
+		{
+			TipsGameObject[i].SetActiveRecursively(false);
+		}
+		preValue = 0;
+		StartCoroutine(SetState(0,1));
+		GameData.SaveControlType(0);
+
+	}
+
+	IEnumerator SetState(int state, int time)
+	{
+		//退出上一个状态
+		if(currentState>-1)
+		{
+			TipsGameObject[currentState].SetActiveRecursively(false);
+		}
+
+		// currentState keeps its old value during this wait and changes only afterwards.
+		yield return new WaitForSeconds(time);
+		startTime = Time.time;
+
+		switch(state)
+		{
+			case 0:
+			
+				flag = false;
+				TipsGameObject[0].SetActiveRecursively(true);
+				
+				break;
+			
+			case 1:
+			
+				flag = false;
+				TipsGameObject[1].SetActiveRecursively(true);
+				// Remembers the steering side at entry, so this step needs steering to the
+				// opposite side.
+				preValue = UserInputControlScript.MotoSteer;
+				break;
+			
+			case 2:
+			
+				flag = false;
+				TipsGameObject[1].SetActiveRecursively(false);
+				TipsGameObject[2].SetActiveRecursively(true);
+				break;
+			
+			case 3:
+			
+				flag = false;
+				TipsGameObject[2].SetActiveRecursively(false);
+				TipsGameObject[3].SetActiveRecursively(true);
+				break;
+			
+			case 4:
+			
+				flag = false;
+				TipsGameObject[3].SetActiveRecursively(false);
+				TipsGameObject[4].SetActiveRecursively(true);
+
+				break;
+			
+			case 5:
+			
+				flag = false;
+				TipsGameObject[4].SetActiveRecursively(false);
+				break;
+			
+			case 6:
+			
+				flag = false;
+				TipsGameObject[5].SetActiveRecursively(false);
+				TipsGameObject[6].SetActiveRecursively(true);
+				break;
+		}
+		currentState = state;
+
+	}
+	
+	void Update () {
+		switch(currentState)
+		{
+			case 0:
+				
+				//检测加载从0计时两秒后执行
+				if(Input.touchCount>0 || Time.time - startTime > 2)
+				{
+					if(!flag)
+					{
+						flag = true;
+						StartCoroutine(SetState(1,2));
+					}
+				}
+				break;
+
+			case 1:
+
+				if(preValue>0)
+				{
+					if(UserInputControlScript.MotoSteer < -0.2f && !flag)
+					{
+						flag = true;
+						StartCoroutine(SetState(2,3));
+					}
+				}
+				else
+				{
+					// A starting value of exactly 0 also lands here and requires steering above
+					// 0.2.
+					if(UserInputControlScript.MotoSteer > 0.2f && !flag)
+					{
+						flag = true;
+						StartCoroutine(SetState(2,3));
+					}
+					
+				}
+				break;
+	
+			case 2:
+			
+				if(Input.touchCount>0 || Time.time - startTime > 2)
+				{
+					if(!flag)
+					{
+						flag = true;
+						StartCoroutine(SetState(3,2));
+					}
+				}
+				break;
+	
+			case 3:
+			
+				if(UserInputControlScript.BrakeKey && !flag)
+				{
+					flag = true;
+					StartCoroutine(SetState(4,2));
+				}
+				
+				break;
+	
+			case 4:
+			
+				if(UserInputControlScript.OpenNitro && !flag)
+				{
+					flag = true;
+					StartCoroutine(SetState(6,2));
+				}
+
+				break;
+	
+			case 5:
+			
+				//检验摩托艇高度进入到浮起状态执行状态6.执行下一个状态时间为0
+				if(GameManager.AllPlayer[0].motorBoatControlScripts.GetPlayerHeight()>6 && !flag)
+				{
+					Time.timeScale = 0.000001f;
+					TipsGameObject[3].SetActiveRecursively(true);
+					flag = true;
+					startTime = Time.time;
+				}
+
+				if(Input.touchCount>1 && flag)
+				{
+					TipsGameObject[3].SetActiveRecursively(false);
+					startTime = Time.time;
+					Time.timeScale = 1;
+				}
+
+				if(Time.time - startTime > 10 && flag)
+				{
+					StartCoroutine(SetState(6,0));
+				}
+				break;
+	
+			case 6:
+			
+				if(Time.time - startTime > 3 || Input.touchCount>0)
+				{
+					// Records the tutorial as shown before going to the main scene through the
+					// Loading scene.
+					GameData.SaveShowTutorials(0,1);
+					GameManager.mainState = 0;
+					GameManager.nextScence = "MainScene";
+					Application.LoadLevel("Loading");
+
+				}
+				break;
+	
+		}
+	}
+}
