@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>
+/// Race-side listener of GameState. isDialogState is true while a dialog holds the race.
+/// </summary>
+public class MotorGameLogic : MonoBehaviour
+{
+	public static bool isDialogState = false;
+
+	public CountDownNew countDownNewScript;
+
+	/// <summary>
+	/// Entering GAME_START_READ_GO_STATE starts the start lights; their last clock event enters play.
+	/// </summary>
+	public void EnterState(GameState.State state)
+	{
+		if(state == GameState.State.GAME_START_READ_GO_STATE)
+		{
+			countDownNewScript.PlayAnimation();
+		}
+	}
+}
