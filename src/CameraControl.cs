@@ -45,9 +45,9 @@ public class CameraControl : MonoBehaviour
             case GameState.State.GAME_FINISH_BUFFER_STATE:
                  goalPos = target.position + target.TransformDirection(offset);
                  // Moves a fixed share of the remaining gap each frame, e.g. 4 / 60 ≈ 0.067 at 60
-                 // fps. Rotation uses moveSpeed too.
+                 // fps.
                  transform.position = Vector3.Lerp(transform.position, goalPos, Time.deltaTime * moveSpeed);
-                 transform.rotation = Quaternion.Lerp(transform.rotation, target.rotation, Time.deltaTime* moveSpeed);
+                 transform.rotation = Quaternion.Lerp(transform.rotation, target.rotation, Time.deltaTime* turnSpeed);
                  
                  break;
         }

@@ -532,6 +532,7 @@ public class GameManager : MonoBehaviour
 
         level = GameData.ReadMotorUpdateLevel(currentSelectMotor, 2);
         currentMotorPerformaceParameter[currentSelectMotor][11] = motorTypeUpdateLevel[currentSelectMotor][2][level];
+        level = GameData.ReadMotorUpdateLevel(currentSelectMotor, 3);
         currentMotorPerformaceParameter[currentSelectMotor][12] = motorTypeUpdateLevel[currentSelectMotor][3][level];
 
         level = GameData.ReadMotorUpdateLevel(currentSelectMotor, 4);

@@ -8,7 +8,7 @@ public class HHHHH : MonoBehaviour {
 	void Start ()
 	{
 		
-		jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayerActivity");
+		jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
 		currentActivity = jc.GetStatic<AndroidJavaObject> ("currentActivity");
 		
 	}

@@ -85,7 +85,7 @@ public class OptionsParAdjust : MonoBehaviour {
 		
 		//4 Performace
 		tempLen = GameData.ReadQualitySet();
-		tempLen = (int)( 1f * tempLen / 256f * largestLen );
+		tempLen = (int)( 1f * tempLen / 255f * largestLen );
 		
 		temp_guiRect = SliderValueBk[3].guiTexture.pixelInset ;
 		temp_guiRect.width = tempLen ;

@@ -26,6 +26,6 @@ public class UI3DFadeIn : MonoBehaviour {
 
 	}
 	void Start () {
-		
+		InvokeRepeating("Repeat", 0, 0.05f);
 		}
 }

@@ -57,9 +57,11 @@ public class UILastShow : EventState
 	}
 	private void InitShowMoney()
 	{
+		UIShowMoneyNumScripts.show('$' + GameManager.playerCoins.ToString(),  3,  SimplifyShowNum.NumberAlignment.Left);
 	}
 	private void UIAddMoneyButtonOnClick()
 	{
+		Messenger.EnterState(ScenceState.BUY_COINS_STATE);
 	}
 	/// <summary>
 	/// Reloads the saved boost bitmask and redraws all four buttons. Bit 1 maps to slot 0, 2 to

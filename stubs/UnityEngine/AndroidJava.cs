@@ -19,10 +19,10 @@ namespace UnityEngine
             return (ReturnType)Invoke(methodName, args);
         }
 
-        // Only UnityPlayer.currentActivity exists; any other class or field is missing, as on a device without it.
+        // Only UnityPlayer.currentActivity exists (null while the host has set no activity); any other class or field is missing.
         public FieldType GetStatic<FieldType>(string fieldName)
         {
-            object value = className == "com.unity3d.player.UnityPlayer" && fieldName == "currentActivity" ? new AndroidJavaObject(null) : null;
+            object value = className == "com.unity3d.player.UnityPlayer" && fieldName == "currentActivity" && AndroidActivity.current != null ? new AndroidJavaObject(null) : null;
             return (FieldType)value;
         }
 

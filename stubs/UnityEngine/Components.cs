@@ -209,18 +209,23 @@ namespace UnityEngine
 
     public class Mesh : Object
     {
-        public Vector3[] vertices { get; set; }
-        public int[] triangles { get; set; }
-        public Vector3[] normals { get; set; }
-        public Vector2[] uv { get; set; }
+        Vector3[] verts, norms;
+        int[] tris;
+        Vector2[] uvs;
+
+        // The engine copies mesh arrays in and out, so a caller's array can be reused for the next mesh.
+        public Vector3[] vertices { get => (Vector3[])verts?.Clone(); set => verts = (Vector3[])value?.Clone(); }
+        public int[] triangles { get => (int[])tris?.Clone(); set => tris = (int[])value?.Clone(); }
+        public Vector3[] normals { get => (Vector3[])norms?.Clone(); set => norms = (Vector3[])value?.Clone(); }
+        public Vector2[] uv { get => (Vector2[])uvs?.Clone(); set => uvs = (Vector2[])value?.Clone(); }
 
         public Bounds bounds
         {
             get
             {
-                if (vertices == null || vertices.Length == 0) return default;
-                Vector3 lo = vertices[0], hi = vertices[0];
-                foreach (Vector3 v in vertices)
+                if (verts == null || verts.Length == 0) return default;
+                Vector3 lo = verts[0], hi = verts[0];
+                foreach (Vector3 v in verts)
                 {
                     lo = new Vector3(Math.Min(lo.x, v.x), Math.Min(lo.y, v.y), Math.Min(lo.z, v.z));
                     hi = new Vector3(Math.Max(hi.x, v.x), Math.Max(hi.y, v.y), Math.Max(hi.z, v.z));

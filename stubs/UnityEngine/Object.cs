@@ -219,7 +219,7 @@ namespace UnityEngine
     public class Component : Object
     {
         internal GameObject owner;
-        internal bool awoken, enableCalled;
+        internal bool awoken, enableCalled, dying;
 
         public GameObject gameObject => owner;
         public Transform transform => owner.transform;
@@ -259,9 +259,11 @@ namespace UnityEngine
             Refresh();
         }
 
+        // A Destroy of the same object from its own OnDisable/OnDestroy does nothing more, as in Unity.
         internal void Kill()
         {
-            if (destroyed) return;
+            if (destroyed || dying) return;
+            dying = true;
             if (Script(out MonoBehaviour m))
             {
                 if (enableCalled) { enableCalled = false; m.Message("OnDisable"); }
