@@ -197,6 +197,7 @@ public class AndroidManger : MonoBehaviour
 
     private void onPeerLeft(string parm)
     {
+        GameManager.DisConnectPeer(int.Parse(parm));
     }
     private void onInvitationReceived(string parm)
     {

@@ -260,4 +260,20 @@ public class OnlineTests : GameTest
         Assert.False(GameManager.isOnlineHost || MySingleTouchPointButton.isDialogState);
         NoErrors();
     }
+
+    [Fact]
+    public void APeerLeavingWhileTheRaceIsSetUpSetsItUpAgainForThoseLeft()
+    {
+        Online();
+        Room(true, "p1", "p1", "p3", "p1", "p2");
+        int netId = GameManager.netId;
+        Act.outbox.Clear();
+        Act.participantIds.Remove("p3");
+        Say("onPeerLeft", "2");
+        Assert.Equal(netId + 2, GameManager.netId);
+        Assert.Equal(2, GameManager.numPlayers);
+        Assert.Equal(("p2", 2), (Act.outbox[0].to, (int)Sent(0)["numPlayers"]));
+        Assert.Single(Act.outbox);
+        NoErrors();
+    }
 }
