@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Opens the menu scene on the screen GameManager.mainState asks for. isNoResponse is true while a
-/// dialog blocks the menu; inType is 2 when the scene was entered from an invitation.
+/// Opens the menu scene, with its music, on the screen GameManager.mainState asks for.
+/// isNoResponse is true while a dialog blocks the menu; inType is 2 when the scene was entered from an invitation.
 /// </summary>
 public class MainScenceManger : MonoBehaviour
 {
@@ -21,6 +21,7 @@ public class MainScenceManger : MonoBehaviour
 	/// </summary>
 	void Start()
 	{
+		AudioController.playSound(AUDIO_NAME.Music_Menu);
 		Messenger.SetNullState();
 		if(GameManager.mainState == (int)MAIN_STATE.ONLINE)
 		{

@@ -33,11 +33,13 @@ public class SoundTests : GameTest
     [Fact]
     public void ControllerPlaysThroughTheAudiosOfTheSceneAndIgnoresCallsWithNone()
     {
-        UnityHost.RegisterScene("MainScene", () => SoundScene.Build<MainAudios>());
+        UnityHost.RegisterScene("MainScene", () => { SoundScene.Build<MainAudios>(); Make<MainScenceManger>(); });
         UnityHost.RegisterScene("TrackOne", () => SoundScene.Build<GameAudios>());
         playSound(A.MainButtonPress);
         Application.LoadLevel("MainScene");
         MainAudios menu = GameObject.Find("MainAudios").GetComponent<MainAudios>();
+        UnityHost.Frame();
+        Assert.True(menu.Src("MusicMenu").isPlaying);
         playSound(A.MainButtonPress);
         Assert.True(menu.Src("ButtonPress").isPlaying);
         Assert.Same(menu.audioButtonPress, menu.Src("ButtonPress").clip);
