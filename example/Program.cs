@@ -66,10 +66,10 @@ static class Program
 		System.IO.File.Delete(UnityHost.PrefsPath);
 	}
 
-	// Prints a scene load and each GameState change (GameState is polled once a track is loaded).
+	// Prints a scene load and each GameState change (GameState is polled from a track's first frame on).
 	static void Show()
 	{
-		if (Application.loadedLevelName != level) Console.WriteLine("scene: " + (level = Application.loadedLevelName));
+		if (Application.loadedLevelName != level) { Console.WriteLine("scene: " + (level = Application.loadedLevelName)); return; }
 		if (!level.StartsWith("Track") || GameState.currentState.ToString() == raceState) return;
 		Console.WriteLine("GameState: " + (raceState == null ? "" : raceState + " -> ") + (raceState = GameState.currentState.ToString()));
 	}

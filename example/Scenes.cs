@@ -181,7 +181,6 @@ static class Scenes
 		root.active = true;
 		// The flyover clip plays on load; the race manager that opens the race on it is not among these files.
 		cam.GetComponent<Animation>().Play("flyover");
-		GameState.SetCurrentState(GameState.State.GAME_START_LOOK_STATE);
 	}
 }
 

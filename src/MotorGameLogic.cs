@@ -10,6 +10,14 @@ public class MotorGameLogic : MonoBehaviour
 	public CountDownNew countDownNewScript;
 
 	/// <summary>
+	/// The track starts in the flyover; CameraControl.OverLookScence leaves it at the flyover's end.
+	/// </summary>
+	void Start()
+	{
+		GameState.SetCurrentState(GameState.State.GAME_START_LOOK_STATE);
+	}
+
+	/// <summary>
 	/// Entering GAME_START_READ_GO_STATE starts the start lights; their last clock event enters play.
 	/// </summary>
 	public void EnterState(GameState.State state)

@@ -22,8 +22,10 @@ public class UI3DFadeIn : MonoBehaviour {
 	}
 	void Awake ()
 	{
-
-
+		NitroColor = NitroChange.color;
+		NitroColor.a = 0;
+		UI3DColor = UI3D.color;
+		UI3DColor.a = 0;
 	}
 	void Start () {
 		InvokeRepeating("Repeat", 0, 0.05f);

@@ -146,8 +146,10 @@ public class DecorationTests : GameTest
         Animation tipAnim = tipGo.AddComponent<Animation>();
         Texture2D[] digits = tipGo.AddComponent<UICountDownTip>().DownNumTextture = Enumerable.Range(0, 6).Select(i => new Texture2D()).ToArray();
         tipGo.active = true;
-        var fade = Make<UI3DFadeIn>();
-        (fade.NitroChange, fade.UI3D) = (new Material(""), new Material(""));
+        GameObject fadeGo = Off("Fade");
+        var fade = fadeGo.AddComponent<UI3DFadeIn>();
+        (fade.NitroChange, fade.UI3D) = (new Material("") { color = new Color(0.2f, 0.6f, 1, 1) }, new Material(""));
+        fadeGo.active = true;
         GameObject show = Off("Show");
         Animation showAnim = show.AddComponent<Animation>();
         var boat = show.AddComponent<UIShowBoat>();
@@ -162,7 +164,7 @@ public class DecorationTests : GameTest
         Assert.Equal("MainScenceEffectOut", showAnim.playing);
         Assert.InRange(fade.UI3D.color.a, 0.9f, 0.96f);
         UnityHost.Run(4, 0.05f);
-        Assert.True(fade.NitroChange.color.a == 1 && fade.UI3D.color.a == 1);
+        Assert.Equal((new Color(0.2f, 0.6f, 1, 1), new Color(1, 1, 1, 1)), (fade.NitroChange.color, fade.UI3D.color));
         Assert.True(tipGo.guiTexture.texture == digits[0] && tipGo.active);
         UnityHost.Run(1, 0.05f);
         Assert.False(tipGo.active);

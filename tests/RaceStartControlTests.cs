@@ -39,7 +39,7 @@ public class RaceStartControlTests : GameTest
         cam.gameObject.AddComponent<Animation>().Play();
         cam.target = new GameObject("Boat").transform;
         cam.target.position = new Vector3(10, 0, 20);
-        GameState.currentState = S.GAME_START_LOOK_STATE;
+        UnityHost.Frame();
     }
 
     static void Hold(params Touch[] touches)
@@ -60,7 +60,9 @@ public class RaceStartControlTests : GameTest
     {
         GameData.SaveControlType(1);
         Race();
-        UnityHost.Frame();
+        Hold(At(600, 200));
+        Assert.Equal(S.GAME_START_LOOK_STATE, GameState.GetCurrentState());
+        Assert.Equal(0f, input.MotoSteer);
         Event(cam, "OverLookScence");
         Assert.Equal(S.GAME_START_READ_GO_STATE, GameState.GetCurrentState());
         Assert.False(cam.animation.isPlaying);
@@ -88,7 +90,6 @@ public class RaceStartControlTests : GameTest
     public void GameStateTellsBothListenersKeepsThePreviousStateAndReturns()
     {
         Race();
-        UnityHost.Frame();
         GameData.SaveControlType(1);
         GameState.SetCurrentState(S.GAME_START_READ_GO_STATE);
         Assert.True(lights.animation.isPlaying);
