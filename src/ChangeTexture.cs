@@ -17,7 +17,7 @@ public class ChangeTexture : MonoBehaviour
 	{
 		guiTexture.texture = ChangeTextures[index];
 		
-		// Flips between 0 and 1, so only the first two textures are ever shown.
-		index = 1 - index;
+		// Steps through every texture in turn, then starts again at the first.
+		index = (index + 1) % ChangeTextures.Length;
 	}
 }

@@ -289,7 +289,7 @@ public class ExScroll : MonoBehaviour {
 				}
 			}
 
-			AddTheTouchPoint(touch.position.x);
+			AddTheTouchPoint(touchStartPos);
 		}
 		
 		// Slow or stopped: ease toward the snapped value. Press and TouchEvent(true) fire once per

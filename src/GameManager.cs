@@ -540,6 +540,7 @@ public class GameManager : MonoBehaviour
         currentMotorPerformaceParameter[currentSelectMotor][9] = currentMotorPerformaceParameter[currentSelectMotor][9] * (1 + motorTypeUpdateLevel[currentSelectMotor][4][level]);
         AllPlayer[0].sideNum = 0;
         AllPlayer[0].nitro = 0;
+        myID = 0;
     }
     //生成生涯模式的游戏关卡信息
     public static void CareerModeLevel()

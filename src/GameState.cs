@@ -42,6 +42,12 @@ public class GameState : MonoBehaviour {
 	
 	void OnDisable()
 	{
+		// A copy that destroyed itself in Awake leaves the first instance's statics alone.
+		if(GameStateScript != this)
+		{
+			return;
+		}
+		
 		MotorGameLogicScriptStatic = null;
 		UserInputControlScriptStatic = null;
 		

@@ -79,6 +79,7 @@ public class MyButton : MonoBehaviour {
 	}
     public void hide() {
         this.enabled = false;
+        touchId = -1;
         if (guiTexture){
             guiTexture.enabled = false;
         }
@@ -163,6 +164,11 @@ public class MyButton : MonoBehaviour {
     void Update () {
         if (isEnable==false||isDialogState)
         {
+            // A press cut off here is dropped: its finger's release clicks nothing and the button
+            // can be pressed again.
+            if (isEnable && touchId != -1)
+                Press(false);
+            touchId = -1;
             return;
         }
 	    // Only Android touches and Windows mouse input are read. On any other platform Update does

@@ -305,7 +305,14 @@ public class MySingleTouchPointSpecialButton : MonoBehaviour
     {
         // The static dialog flag blocks input for every instance at once.
         if (!isEnable || isDialogState)
+        {
+            // A press cut off here is dropped: its finger's release clicks nothing and the button
+            // can be pressed again.
+            if (isEnable && touchId != -1)
+                Press(false);
+            touchId = -1;
             return;
+        }
         if (Application.platform == RuntimePlatform.Android)
         {
             if (Input.touchCount > 0)

@@ -162,7 +162,12 @@ public class OptionsParAdjust : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Touches are read only while exactly one finger is down. Once a handle is grabbed, no
-		// other handle can be grabbed until that finger ends or cancels.
+		// other handle can be grabbed until that finger ends or cancels, which is seen even while
+		// other fingers are down.
+		foreach(Touch t in Input.touches) {
+			if((t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled) && t.fingerId == fingerId)
+				fingerId = -1 ;
+		}
 		if(Input.touchCount == 1) {
 			Touch touch = Input.GetTouch(0) ;
 			

@@ -52,8 +52,6 @@ const int orginlen = 8 ;
 	
 	void MyInit() {
 		
-		OrginPixelInset = Slider.guiTexture.pixelInset ; 
-		
 		
 		// Online always has 4 items. Quick race leaves itemsLen and endSpringPosition as they
 		// were. For 10 career levels the end spring position is 10 - 1 - 2 = 7.
@@ -231,6 +229,8 @@ const int orginlen = 8 ;
 	// Use this for initialization
 	void Start () {
 		
+		// Read once, before any overscroll shrinks the thumb.
+		OrginPixelInset = Slider.guiTexture.pixelInset ; 
 		MyInit() ;
 		
 		ShowItem() ;

@@ -156,6 +156,8 @@ public class ShowNum : MonoBehaviour
 	public void numConvertToTextureShow(GameObject parent, string strNum, Texture[] textures, Rect startPixelInset, float space,
 											Vector2 globalScale, bool isAddComma, NumberAlignment align, int z_layer, int layer)
 	{
+		if (isAddComma)
+			strNum = addCommaToString(strNum);
 		int offset = 0;
         if (NumberAlignment.Left == align)
         {
@@ -276,6 +278,8 @@ public class ShowNum : MonoBehaviour
     public void numConvertToTextureShow(GameObject parent, StringBuilder strNum, Texture[] textures, Rect startPixelInset, float space,
 											Vector2 globalScale, bool isAddComma, NumberAlignment align, int z_layer, int layer)
 	{
+		if (isAddComma)
+			strNum = new StringBuilder(addCommaToString(strNum.ToString()));
 		int offset = 0;
         if (NumberAlignment.Left == align)
         {
@@ -371,6 +375,8 @@ public class ShowNum : MonoBehaviour
 	public void numConvertToTextureShow(GameObject parent, string strNum, Texture[] textures, Rect startPixelInset, float space,
 											Vector2 globalScale, bool isAddComma, NumberAlignment align, int z_layer, int layer, Color color)
 	{
+		if (isAddComma)
+			strNum = addCommaToString(strNum);
 		int offset = 0;
         if (NumberAlignment.Left == align)
         {
@@ -469,6 +475,8 @@ public class ShowNum : MonoBehaviour
     public void numConvertToTextureShow(GameObject parent, StringBuilder strNum, Texture[] textures, Rect startPixelInset, float space,
 											Vector2 globalScale, bool isAddComma, NumberAlignment align, int z_layer, int layer, Color color)
 	{
+		if (isAddComma)
+			strNum = new StringBuilder(addCommaToString(strNum.ToString()));
 		int offset = 0;
         if (NumberAlignment.Left == align)
         {

@@ -224,6 +224,11 @@ public class SpringScroll : MonoBehaviour
 			Vector2 touchPos = touch.position;
 			pos.x = touchPos.x;
 			touchStartPos = pos.x;
+			// Vertical drags count downwards from the top, so a finger moving down lowers the value.
+			if (selectDirection == ScrollDirection.VERTICAL)
+			{
+				touchStartPos = Screen.height - touchPos.y;
+			}
 			
             if (mouseStartArea == touch.fingerId) 
             {
@@ -286,7 +291,7 @@ public class SpringScroll : MonoBehaviour
 			}
 			// Recorded after the release velocity is read, so the release frame's position is not
 			// part of that velocity.
-			AddTheTouchPoint( (float)touch.position.x );
+			AddTheTouchPoint( touchStartPos );
 		}
 		//调试用的
         if (Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.WindowsEditor)

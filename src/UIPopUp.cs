@@ -33,6 +33,7 @@ public class UIPopUp : OnlineEvent
 			GameManager.DestoryReference();
 			GameManager.mainState =(int)MainScenceManger.MAIN_STATE.ONLINE;
 			Application.LoadLevel("Loading");
+			return;
 		}
         GameMode.SetGameMode(GameMode.GAMEMODE.ONLINE);
 		Camera.mainCamera.animation.Stop();

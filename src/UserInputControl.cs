@@ -243,7 +243,7 @@ public class UserInputControl : MonoBehaviour {
                         }
                         brakeKey1 = true;
                         accelKey = false;
-                        BrakeTextureObject1.guiTexture.texture = brakeNormalTexture1;
+                        BrakeTextureObject1.guiTexture.texture = brakeActiveTexture1;
                         if(!isHasBrakeArea)
                         {
                             tempVector.x = tempTouchs[count].position.x/Screen.width;

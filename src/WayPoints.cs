@@ -66,8 +66,8 @@ public class WayPoints : MonoBehaviour {
     /// </summary>
     void CalcuWayPointsSqrDistance()
     {
-        // An empty list leaves the array null.
-        if (wayPointCount < 1) return;
+        // An empty list or a single point leaves the array null.
+        if (wayPointCount < 2) return;
         wayPointsSqrDistance = new float[wayPointCount];
         wayPointsSqrDistance[0] = (waypoints[0] - waypoints[1]).sqrMagnitude*2;
         // First pass stores forward running totals, so the last slot holds the whole loop.

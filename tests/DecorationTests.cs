@@ -123,7 +123,7 @@ public class DecorationTests : GameTest
             UnityHost.Frame(0.1f);
             Assert.Equal(sheetX[i], sheet.renderer.material.mainTextureOffset.x);
             Assert.Equal(flameY[i], shared.mainTextureOffset.y);
-            Assert.Same(blink.ChangeTextures[i % 2], blink.guiTexture.texture);
+            Assert.Same(blink.ChangeTextures[i % 3], blink.guiTexture.texture);
         }
         // Four steps out: the x slid to 0.53 and the bright dot is the fourth; four more slide back.
         Assert.Equal(0.53f, wait.goObjectTrs.localPosition.x, 4);

@@ -113,6 +113,13 @@ public class OnlineTests : GameTest
         Assert.Equal((false, 3, GameMode.GAMEMODE.ONLINE, ScenceState.SELECT_MOTOR_BOATSTATE),
                      (UIPopUp.isPop, GameManager.onlineType, GameMode.GetCurrentGameMode(), Messenger.GetCurrentState()));
 
+        Application.LoadLevel("Track");                 // a tap outside the menu goes back to it through Loading
+        Say("onInvitationReceived");
+        Click(Popup(), "UIPopUpBkOnClick");
+        UnityHost.Frame();
+        UnityHost.Frame();
+        Assert.Equal(("MainScene", ScenceState.ONLINE_STATE), (Application.loadedLevelName, Messenger.GetCurrentState()));
+
         Messenger.EnterState(ScenceState.ONLINE_STATE);
         Say("acceptIncomingInvitation");
         Assert.Equal((ScenceState.SELECT_MOTOR_BOATSTATE, OnlineState.SYS_START_STATE, 3), (Messenger.GetCurrentState(), LineState.GetCurrentState(), GameManager.dialogType));

@@ -56,6 +56,14 @@ public class OptionsTests : GameTest
         Assert.Equal(163, o.SliderValueBk[0].guiTexture.pixelInset.width);
         Assert.Equal(127, GameData.ReadMusic(0));
         Assert.Equal(127 / 255f, audio.objectMusicMenu.audio.volume);
+
+        Rect r = o.SliderFlag[1].guiTexture.pixelInset;     // its finger lifts while another is down
+        UnityHost.SetTouches(new Touch(0, TouchPhase.Began, new Vector2(r.x + 10, r.y + 10)));
+        UnityHost.Frame();
+        UnityHost.SetTouches(new Touch(0, TouchPhase.Ended, new Vector2(r.x + 10, r.y + 10)), new Touch(1, TouchPhase.Moved, new Vector2(700, 400)));
+        UnityHost.Frame();
+        Drag(o, 0, 100);
+        Assert.Equal((263, 325), (o.SliderFlag[0].guiTexture.pixelInset.x, o.SliderFlag[1].guiTexture.pixelInset.x));
         NoErrors();
     }
 

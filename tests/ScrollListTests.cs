@@ -26,8 +26,9 @@ public class ScrollListTests : GameTest
     }
 
     // The quick-race mode list: four modes.
-    static ExQuickRaceSelectModeScrollView ModeList() => List<ExQuickRaceSelectModeScrollView>(v =>
+    static ExQuickRaceSelectModeScrollView ModeList(bool vertical = false) => List<ExQuickRaceSelectModeScrollView>(v =>
     {
+        if (vertical) v.selectDirection = ExScroll.ScrollDirection.VERTICAL;
         v.itemsLen = 4;
         v.imgRect = new Rect(0, 0, 200, 100);
         v.ScrollViewItems = Items(4);
@@ -36,8 +37,9 @@ public class ScrollListTests : GameTest
     });
 
     // The career topic list: five topics, springing at 0 and 3.
-    static EventItemSrollView TopicList() => List<EventItemSrollView>(v =>
+    static EventItemSrollView TopicList(bool vertical = false) => List<EventItemSrollView>(v =>
     {
+        if (vertical) v.selectDirection = SpringScroll.ScrollDirection.VERTICAL;
         v.itemsLen = 5;
         v.imgRect = new Rect(0, 0, 200, 100);
         v.ScrollViewItems = Items(5);
@@ -46,9 +48,9 @@ public class ScrollListTests : GameTest
         v.Slider = Items(1, true)[0];
     });
 
-    static void Finger(TouchPhase phase, float x)
+    static void Finger(TouchPhase phase, float x, float y = 240)
     {
-        UnityHost.SetTouches(new Touch(0, phase, new Vector2(x, 240)));
+        UnityHost.SetTouches(new Touch(0, phase, new Vector2(x, y)));
         UnityHost.Frame();
     }
 
@@ -129,6 +131,26 @@ public class ScrollListTests : GameTest
         UnityHost.Run(2f);
         Assert.True(list.smoothValue > flung && list.smoothValue <= 3f);
         Assert.Equal(list.currentValue, list.smoothValue, 2);
+        NoErrors();
+    }
+
+    [Fact]
+    public void VerticalListsFollowAndFlingWithTheFingersUpAndDownMotion()
+    {
+        var topics = TopicList(vertical: true);
+        Finger(TouchPhase.Began, 400, 100);
+        Finger(TouchPhase.Moved, 500, 150);
+        Assert.Equal(0.5f, topics.smoothValue, 4);     // half an item height up; the sideways motion counts for nothing
+        foreach (float y in new float[] { 200, 250, 300 }) Finger(TouchPhase.Moved, 400, y);
+        Finger(TouchPhase.Ended, 400, 300);
+        UnityHost.Run(0.1f);
+        Assert.True(topics.smoothValue > 2.1f);        // the quick upward swipe flings on
+        Object.Destroy(topics.gameObject);
+
+        var modes = ModeList(vertical: true);
+        foreach (float y in new float[] { 100, 150, 200, 250 }) Finger(y == 100 ? TouchPhase.Began : TouchPhase.Moved, 400, y);
+        Finger(TouchPhase.Ended, 400, 250);
+        Assert.True(modes.velocity < -0.5f);           // flung on the same way
         NoErrors();
     }
 }
