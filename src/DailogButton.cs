@@ -257,9 +257,10 @@ public class DailogButton : MonoBehaviour
     void Update()
     {
         // A disabled button ignores all input, so a press in progress when disabling is never
-        // released visually until enabled again.
+        // released visually until enabled again, and is forgotten so it cannot end in a click.
         if (!isEnable)
         {
+            touchId = -1;
             return;
         }
 

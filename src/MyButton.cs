@@ -164,10 +164,8 @@ public class MyButton : MonoBehaviour {
     void Update () {
         if (isEnable==false||isDialogState)
         {
-            // A press cut off here is dropped: its finger's release clicks nothing and the button
-            // can be pressed again.
-            if (isEnable && touchId != -1)
-                Press(false);
+            // A press begun before a dialog opened or the button was disabled is forgotten and
+            // cannot end in a click.
             touchId = -1;
             return;
         }

@@ -304,12 +304,10 @@ public class MySingleTouchPointSpecialButton : MonoBehaviour
     void Update()
     {
         // The static dialog flag blocks input for every instance at once.
+        // A press begun before a dialog opened or the button was disabled is forgotten and cannot
+        // end in a click.
         if (!isEnable || isDialogState)
         {
-            // A press cut off here is dropped: its finger's release clicks nothing and the button
-            // can be pressed again.
-            if (isEnable && touchId != -1)
-                Press(false);
             touchId = -1;
             return;
         }
