@@ -164,10 +164,6 @@ public class OptionsParAdjust : MonoBehaviour {
 		// Touches are read only while exactly one finger is down. Once a handle is grabbed, no
 		// other handle can be grabbed until that finger ends or cancels, which is seen even while
 		// other fingers are down.
-		foreach(Touch t in Input.touches) {
-			if((t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled) && t.fingerId == fingerId)
-				fingerId = -1 ;
-		}
 		if(Input.touchCount == 1) {
 			Touch touch = Input.GetTouch(0) ;
 			
@@ -212,6 +208,11 @@ public class OptionsParAdjust : MonoBehaviour {
 					fingerId = -1 ;
 			}
 			
+		} else {
+			foreach(Touch t in Input.touches) {
+				if((t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled) && t.fingerId == fingerId)
+					fingerId = -1 ;
+			}
 		}
 		
 	}

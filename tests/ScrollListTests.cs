@@ -148,7 +148,8 @@ public class ScrollListTests : GameTest
         Object.Destroy(topics.gameObject);
 
         var modes = ModeList(vertical: true);
-        foreach (float y in new float[] { 100, 150, 200, 250 }) Finger(y == 100 ? TouchPhase.Began : TouchPhase.Moved, 400, y);
+        Finger(TouchPhase.Began, 400, 100);
+        foreach (float y in new float[] { 150, 200, 250 }) Finger(TouchPhase.Moved, 400, y);
         Finger(TouchPhase.Ended, 400, 250);
         Assert.True(modes.velocity < -0.5f);           // flung on the same way
         NoErrors();
