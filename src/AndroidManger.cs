@@ -153,11 +153,11 @@ public class AndroidManger : MonoBehaviour
         MySingleTouchPointButton.isDialogState = true;
         GameManager.dialogType = v;
 
-        GameObject tempSceneOutObject = GameObject.FindWithTag("UIWait");
+        GameObject staleUIWait = GameObject.FindWithTag("UIWait");
 
-        if (tempSceneOutObject != null)
+        if (staleUIWait != null)
         {
-            GameObject.Destroy(tempSceneOutObject);
+            GameObject.Destroy(staleUIWait);
         }
 
         if (UIWait == null)
@@ -190,8 +190,7 @@ public class AndroidManger : MonoBehaviour
     }
     private void onRoomConnected(string parm)
     {
-        int temp = int.Parse(parm);
-        GameManager.SetOnlineHost(temp);
+        GameManager.SetOnlineHost(int.Parse(parm));
         OpenDialog(4);
     }
 
@@ -232,7 +231,7 @@ public class AndroidManger : MonoBehaviour
         {
             if (GameMode.GetCurrentGameMode() == GameMode.GAMEMODE.ONLINE)
             {
-                GameManager.mainState = 3;
+                GameManager.mainState = (int)MainScenceManger.MAIN_STATE.ONLINE;
                 GameManager.nextScence = "MainScene";
                 GameManager.DestoryReference();
                 DisableFeatureView();

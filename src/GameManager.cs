@@ -349,9 +349,9 @@ public class GameManager : MonoBehaviour
     private void InitPlayer()
     {
         //初始化玩家信息(6人)
-        AllPlayer = new MotorPlayer[6];
+        AllPlayer = new MotorPlayer[MAX_PLAYER_COUNT];
 
-        playerStartPosition = new int[6];
+        playerStartPosition = new int[MAX_PLAYER_COUNT];
         for (int i = 0; i < MAX_PLAYER_COUNT; i++)
         {
             AllPlayer[i].id = -1;
@@ -387,21 +387,21 @@ public class GameManager : MonoBehaviour
         nextScence = scenceName[currentScence >> 1];
         temporarySkill = GameData.ReadTempAddSkill();
         //++能量瓶选择的效果   零件3
-        if ((temporarySkill & 0x02) > 0)
+        if ((temporarySkill & Global.ADD_BOOST_SKILL) > 0)
         {
             currentMotorPerformaceParameter[currentSelectMotor][12] +=1.5f;
 			isEffected = true;
         }
 
         //购买的统一效果
-        if ((temporarySkill & 0x01) > 0)
+        if ((temporarySkill & Global.ADD_TOP_SPEED_SKILL) > 0)
         {
             currentMotorPerformaceParameter[currentSelectMotor][6] *= 1.1f;
             isEffected = true;
         }
 
         //交换位置的效果  零件4
-        if ((temporarySkill & 0x04) > 0)
+        if ((temporarySkill & Global.ADD_FIRST_SKILL) > 0)
         {
             if (numPlayers < 5 && numPlayers > 2)
             {
@@ -420,7 +420,7 @@ public class GameManager : MonoBehaviour
         }
 
         //++神秘伙伴选择的效果   零件2
-        if ((temporarySkill & 0x08) > 0)
+        if ((temporarySkill & Global.ADD_JUMP_HIGHER_SKILL) > 0)
         {
             AllPlayer[myID].nitro = MAX_NITROL;
 			isEffected = true;
@@ -583,12 +583,12 @@ public class GameManager : MonoBehaviour
             playerStartPosition[i] = i - 1;
         }
         playerStartPosition[0] = numPlayers - 1;
-        if ((temporarySkill & 0x02) > 0)
+        if ((temporarySkill & Global.ADD_BOOST_SKILL) > 0)
         {
             currentMotorPerformaceParameter[currentSelectMotor][12] -= 1.5f;
         }
 
-        if ((temporarySkill & 0x01) > 0)
+        if ((temporarySkill & Global.ADD_TOP_SPEED_SKILL) > 0)
         {
             currentMotorPerformaceParameter[currentSelectMotor][6] /=  1.1f ;
         }
@@ -638,8 +638,8 @@ public class GameManager : MonoBehaviour
         lapNum = UnityEngine.Random.Range(2, 4);
         nextScence = scenceName[currentScence >> 1];
         //初始化生成AI摩托艇
-        float temp1 = currentMotorPerformaceParameter[currentSelectMotor][6] * 0.9f;
-        quickRaceLevel = Mathf.Clamp(Mathf.FloorToInt((temp1 - playerMotorLowSpeed) * 0.2f), 0, 27);
+        float scaledSpeed = currentMotorPerformaceParameter[currentSelectMotor][6] * 0.9f;
+        quickRaceLevel = Mathf.Clamp(Mathf.FloorToInt((scaledSpeed - playerMotorLowSpeed) * 0.2f), 0, 27);
         QuickRaceGenerateAIMotor(quickRaceLevel);
         needValue[0] = 0;
         needValue[1] = 1;
@@ -1371,17 +1371,17 @@ public class GameManager : MonoBehaviour
     private static void SortList(List<DataCom> list, DataCom datacom)
     {
         int postion = 0;
-        bool flags = false;
+        bool found = false;
         for (int i = 0; i < list.Count; i++)
         {
             if (datacom.startTime < list[i].startTime)
             {
                 postion = i;
-                flags = true;
+                found = true;
                 break;
             }
         }
-        if (!flags)
+        if (!found)
         {
             postion = list.Count;
         }

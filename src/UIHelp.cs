@@ -9,12 +9,12 @@ public class UIHelp : MonoBehaviour {
 
 	private UserInputControl UserInputControlScript;
 	public GameObject[] TipsGameObject;
-	float preValue;
+	float steerAtEntry;
 	/// <summary>
 	/// Set once a transition is requested, so Update starts no second SetState while the delay
 	/// runs.
 	/// </summary>
-	bool flag;
+	bool transitionRequested;
 	float startTime;
 	int currentState = -1;
 
@@ -27,7 +27,7 @@ public class UIHelp : MonoBehaviour {
 		{
 			TipsGameObject[i].SetActiveRecursively(false);
 		}
-		preValue = 0;
+		steerAtEntry = 0;
 		StartCoroutine(SetState(0,1));
 		GameData.SaveControlType(0);
 
@@ -49,37 +49,37 @@ public class UIHelp : MonoBehaviour {
 		{
 			case 0:
 			
-				flag = false;
+				transitionRequested = false;
 				TipsGameObject[0].SetActiveRecursively(true);
 				
 				break;
 			
 			case 1:
 			
-				flag = false;
+				transitionRequested = false;
 				TipsGameObject[1].SetActiveRecursively(true);
 				// Remembers the steering side at entry, so this step needs steering to the
 				// opposite side.
-				preValue = UserInputControlScript.MotoSteer;
+				steerAtEntry = UserInputControlScript.MotoSteer;
 				break;
 			
 			case 2:
 			
-				flag = false;
+				transitionRequested = false;
 				TipsGameObject[1].SetActiveRecursively(false);
 				TipsGameObject[2].SetActiveRecursively(true);
 				break;
 			
 			case 3:
 			
-				flag = false;
+				transitionRequested = false;
 				TipsGameObject[2].SetActiveRecursively(false);
 				TipsGameObject[3].SetActiveRecursively(true);
 				break;
 			
 			case 4:
 			
-				flag = false;
+				transitionRequested = false;
 				TipsGameObject[3].SetActiveRecursively(false);
 				TipsGameObject[4].SetActiveRecursively(true);
 
@@ -87,13 +87,13 @@ public class UIHelp : MonoBehaviour {
 			
 			case 5:
 			
-				flag = false;
+				transitionRequested = false;
 				TipsGameObject[4].SetActiveRecursively(false);
 				break;
 			
 			case 6:
 			
-				flag = false;
+				transitionRequested = false;
 				TipsGameObject[5].SetActiveRecursively(false);
 				TipsGameObject[6].SetActiveRecursively(true);
 				break;
@@ -110,9 +110,9 @@ public class UIHelp : MonoBehaviour {
 				//检测加载从0计时两秒后执行
 				if(Input.touchCount>0 || Time.time - startTime > 2)
 				{
-					if(!flag)
+					if(!transitionRequested)
 					{
-						flag = true;
+						transitionRequested = true;
 						StartCoroutine(SetState(1,2));
 					}
 				}
@@ -120,11 +120,11 @@ public class UIHelp : MonoBehaviour {
 
 			case 1:
 
-				if(preValue>0)
+				if(steerAtEntry>0)
 				{
-					if(UserInputControlScript.MotoSteer < -0.2f && !flag)
+					if(UserInputControlScript.MotoSteer < -0.2f && !transitionRequested)
 					{
-						flag = true;
+						transitionRequested = true;
 						StartCoroutine(SetState(2,3));
 					}
 				}
@@ -132,9 +132,9 @@ public class UIHelp : MonoBehaviour {
 				{
 					// A starting value of exactly 0 also lands here and requires steering above
 					// 0.2.
-					if(UserInputControlScript.MotoSteer > 0.2f && !flag)
+					if(UserInputControlScript.MotoSteer > 0.2f && !transitionRequested)
 					{
-						flag = true;
+						transitionRequested = true;
 						StartCoroutine(SetState(2,3));
 					}
 					
@@ -145,9 +145,9 @@ public class UIHelp : MonoBehaviour {
 			
 				if(Input.touchCount>0 || Time.time - startTime > 2)
 				{
-					if(!flag)
+					if(!transitionRequested)
 					{
-						flag = true;
+						transitionRequested = true;
 						StartCoroutine(SetState(3,2));
 					}
 				}
@@ -155,9 +155,9 @@ public class UIHelp : MonoBehaviour {
 	
 			case 3:
 			
-				if(UserInputControlScript.BrakeKey && !flag)
+				if(UserInputControlScript.BrakeKey && !transitionRequested)
 				{
-					flag = true;
+					transitionRequested = true;
 					StartCoroutine(SetState(4,2));
 				}
 				
@@ -165,9 +165,9 @@ public class UIHelp : MonoBehaviour {
 	
 			case 4:
 			
-				if(UserInputControlScript.OpenNitro && !flag)
+				if(UserInputControlScript.OpenNitro && !transitionRequested)
 				{
-					flag = true;
+					transitionRequested = true;
 					StartCoroutine(SetState(6,2));
 				}
 
@@ -176,22 +176,22 @@ public class UIHelp : MonoBehaviour {
 			case 5:
 			
 				//检验摩托艇高度进入到浮起状态执行状态6.执行下一个状态时间为0
-				if(GameManager.AllPlayer[0].motorBoatControlScripts.GetPlayerHeight()>6 && !flag)
+				if(GameManager.AllPlayer[0].motorBoatControlScripts.GetPlayerHeight()>6 && !transitionRequested)
 				{
 					Time.timeScale = 0.000001f;
 					TipsGameObject[3].SetActiveRecursively(true);
-					flag = true;
+					transitionRequested = true;
 					startTime = Time.time;
 				}
 
-				if(Input.touchCount>1 && flag)
+				if(Input.touchCount>1 && transitionRequested)
 				{
 					TipsGameObject[3].SetActiveRecursively(false);
 					startTime = Time.time;
 					Time.timeScale = 1;
 				}
 
-				if(Time.time - startTime > 10 && flag)
+				if(Time.time - startTime > 10 && transitionRequested)
 				{
 					StartCoroutine(SetState(6,0));
 				}
@@ -204,7 +204,7 @@ public class UIHelp : MonoBehaviour {
 					// Records the tutorial as shown before going to the main scene through the
 					// Loading scene.
 					GameData.SaveShowTutorials(0,1);
-					GameManager.mainState = 0;
+					GameManager.mainState = (int)MainScenceManger.MAIN_STATE.MAIN;
 					GameManager.nextScence = "MainScene";
 					Application.LoadLevel("Loading");
 

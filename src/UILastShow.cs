@@ -72,7 +72,7 @@ public class UILastShow : EventState
 	{
 		GameManager.temporarySkill = GameData.ReadTempAddSkill();
 		InitShowMoney();
-		if((GameManager.temporarySkill & (1) )> 0)
+		if((GameManager.temporarySkill & Global.ADD_TOP_SPEED_SKILL )> 0)
 		{
 			UILastShowButtonBk[0].guiTexture.texture 		= UILastShowButtonBkOneYesTexture;
 			UILastShowIconInfoValue[0].guiTexture.texture 	= null;
@@ -84,7 +84,7 @@ public class UILastShow : EventState
 			UILastShowIconInfoValue[0].guiTexture.texture 	= ShowMoneyIconTexture;
 			UILastShowButtonInfo[0].guiTexture.texture =  Resources.Load("LastShow/" + UILastShowButtonInfoNoTextureName[0]) as Texture2D;
 		}
-		if((GameManager.temporarySkill & (2) )> 0)
+		if((GameManager.temporarySkill & Global.ADD_BOOST_SKILL )> 0)
 		{
 			UILastShowButtonBk[1].guiTexture.texture = UILastShowButtonBkYesTexture;
 			UILastShowIconInfoValue[1].guiTexture.texture 	= null;
@@ -96,7 +96,7 @@ public class UILastShow : EventState
 			UILastShowIconInfoValue[1].guiTexture.texture 	= ShowMoneyIconTexture;
 			UILastShowButtonInfo[1].guiTexture.texture =  Resources.Load("LastShow/" + UILastShowButtonInfoNoTextureName[1]) as Texture2D;
 		}
-		if((GameManager.temporarySkill & (4) )> 0)
+		if((GameManager.temporarySkill & Global.ADD_FIRST_SKILL )> 0)
 		{
 			UILastShowButtonBk[2].guiTexture.texture = UILastShowButtonBkYesTexture;
 			UILastShowIconInfoValue[2].guiTexture.texture 	= null;
@@ -108,7 +108,7 @@ public class UILastShow : EventState
 			UILastShowIconInfoValue[2].guiTexture.texture 	= ShowMoneyIconTexture;
 			UILastShowButtonInfo[2].guiTexture.texture =  Resources.Load("LastShow/" + UILastShowButtonInfoNoTextureName[2]) as Texture2D;
 		}
-		if((GameManager.temporarySkill & (8) )> 0)
+		if((GameManager.temporarySkill & Global.ADD_JUMP_HIGHER_SKILL )> 0)
 		{
 			UILastShowButtonBk[3].guiTexture.texture = UILastShowButtonBkYesTexture;
 			UILastShowIconInfoValue[3].guiTexture.texture 	= null;
@@ -246,11 +246,11 @@ public class UILastShow : EventState
 	/// </summary>
 	private void UILastShowBoostButtonOnClick()
 	{
-		if((GameManager.temporarySkill & (2) )> 0)
+		if((GameManager.temporarySkill & Global.ADD_BOOST_SKILL )> 0)
 		{
 			GameManager.playerCoins += 500;
 			GameData.SaveConis(GameManager.playerCoins);
-			GameManager.temporarySkill &= ~(2);
+			GameManager.temporarySkill &= ~Global.ADD_BOOST_SKILL;
 			AudioController.playSound(AUDIO_NAME.RemoveCardPress);
 		}
 		else
@@ -259,7 +259,7 @@ public class UILastShow : EventState
 			AudioController.playSound(AUDIO_NAME.SelectCardPress);
 			if(GameManager.playerCoins >= 500)
 			{
-				GameManager.temporarySkill |= 2;
+				GameManager.temporarySkill |= Global.ADD_BOOST_SKILL;
 				GameManager.playerCoins -= 500;
 				GameData.SaveConis(GameManager.playerCoins);
 			}
@@ -275,11 +275,11 @@ public class UILastShow : EventState
 	/// </summary>
 	private void UILastShowFirstGoButtonOnClick()
 	{
-		if((GameManager.temporarySkill & (4) )> 0)
+		if((GameManager.temporarySkill & Global.ADD_FIRST_SKILL )> 0)
 		{
 			GameManager.playerCoins += 500;
 			GameData.SaveConis(GameManager.playerCoins);
-			GameManager.temporarySkill &= ~(4);
+			GameManager.temporarySkill &= ~Global.ADD_FIRST_SKILL;
 			AudioController.playSound(AUDIO_NAME.RemoveCardPress);
 		}
 		else
@@ -288,7 +288,7 @@ public class UILastShow : EventState
 			AudioController.playSound(AUDIO_NAME.SelectCardPress);
 			if(GameManager.playerCoins >= 500)
 			{
-				GameManager.temporarySkill |= 4;
+				GameManager.temporarySkill |= Global.ADD_FIRST_SKILL;
 				GameManager.playerCoins -= 500;
 				GameData.SaveConis(GameManager.playerCoins);
 			}
@@ -304,11 +304,11 @@ public class UILastShow : EventState
 	/// </summary>
 	private void UILastShowHigherButtonOnClick()
 	{
-		if((GameManager.temporarySkill & (8) )> 0)
+		if((GameManager.temporarySkill & Global.ADD_JUMP_HIGHER_SKILL )> 0)
 		{
 			GameManager.playerCoins += 500;
 			GameData.SaveConis(GameManager.playerCoins);
-			GameManager.temporarySkill &= ~(8);
+			GameManager.temporarySkill &= ~Global.ADD_JUMP_HIGHER_SKILL;
 			
 			AudioController.playSound(AUDIO_NAME.RemoveCardPress);
 		}
@@ -318,7 +318,7 @@ public class UILastShow : EventState
 			AudioController.playSound(AUDIO_NAME.SelectCardPress);
 			if(GameManager.playerCoins >= 500)
 			{
-				GameManager.temporarySkill |= 8;
+				GameManager.temporarySkill |= Global.ADD_JUMP_HIGHER_SKILL;
 				GameManager.playerCoins -= 500;
 				GameData.SaveConis(GameManager.playerCoins);
 			}
@@ -334,11 +334,11 @@ public class UILastShow : EventState
 	/// </summary>
 	private void UILastShowTopSpeedButtonOnClick()
 	{
-		if((GameManager.temporarySkill & (1) )> 0)
+		if((GameManager.temporarySkill & Global.ADD_TOP_SPEED_SKILL )> 0)
 		{
 			GameManager.playerCoins += 500;
 			GameData.SaveConis(GameManager.playerCoins);
-			GameManager.temporarySkill &= ~(1);
+			GameManager.temporarySkill &= ~Global.ADD_TOP_SPEED_SKILL;
 			AudioController.playSound(AUDIO_NAME.RemoveCardPress);
 		}
 		else
@@ -347,7 +347,7 @@ public class UILastShow : EventState
 			DestoryTips();
 			if(GameManager.playerCoins >= 500)
 			{
-				GameManager.temporarySkill |= 1;
+				GameManager.temporarySkill |= Global.ADD_TOP_SPEED_SKILL;
 				GameManager.playerCoins -= 500;
 				GameData.SaveConis(GameManager.playerCoins);
 			}
@@ -434,7 +434,7 @@ public class UILastShow : EventState
 		cameraMap.SetActiveRecursively(true);
 		if(GameData.ReadShowTutorials(2))
 		{
-			GameData.SaveShowTutorials(2,(int)1);
+			GameData.SaveShowTutorials(2,1);
 			cameraMap.SetActiveRecursively(false);
 			if(UILastShowHelpTipsGameobject == null)
 			{
