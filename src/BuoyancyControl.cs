@@ -52,8 +52,8 @@ public class BuoyancyControl : MonoBehaviour {
 
         motorHeight = b.size.y;	
 
-        float sampleWidth = b.size.x / (float)samples;
-        float sampleDepth = b.size.z / (float)samples;
+        float sampleWidth = b.size.x / samples;
+        float sampleDepth = b.size.z / samples;
 
         // Gravity speed gained in one physics step, e.g. 9.81 * 0.02 = 0.1962.
         float impulse = -Physics.gravity.y * Time.fixedDeltaTime;
@@ -162,7 +162,7 @@ public class BuoyancyControl : MonoBehaviour {
 		int layerMask = 1 << 8;
 
 		// straighten things up so we get a better representation
-		Quaternion q = motoBoatTransform.rotation;
+		Quaternion savedRotation = motoBoatTransform.rotation;
 		// With no rotation the world bounds match the craft's own box. The rotation is restored
 		// once sampling is done.
 		motoBoatTransform.rotation = Quaternion.identity;
@@ -172,8 +172,8 @@ public class BuoyancyControl : MonoBehaviour {
 		// grow the collider the push the ray start points outside of the collider/boat
 		b.Expand(BuoyancyControl.boundsExtentBias);
 
-		float sampleWidth = b.size.x / (float)samples;
-		float sampleDepth = b.size.z / (float)samples;
+		float sampleWidth = b.size.x / samples;
+		float sampleDepth = b.size.z / samples;
 
 		// list of sample points, will be offset against the boxcollder bounds later.
 		points = new List<Vector3>(samples * samples);
@@ -184,7 +184,7 @@ public class BuoyancyControl : MonoBehaviour {
 			for (int j = 0; j < samples; j++) {
 
 				// where we are in the samples
-				Vector3 p = new Vector3(sampleWidth * ((float)i + 0.5f), 0.0f, sampleDepth * ((float)j + 0.5f));
+				Vector3 p = new Vector3(sampleWidth * (i + 0.5f), 0.0f, sampleDepth * (j + 0.5f));
 
 				// local coords, this is all done using boats transform, so the boats position doesn't matter
 				Vector3 v = motoBoatTransform.InverseTransformPoint(p + b.min);
@@ -206,7 +206,7 @@ public class BuoyancyControl : MonoBehaviour {
 		}
 
 		// restore rotation
-		motoBoatTransform.rotation = q;
+		motoBoatTransform.rotation = savedRotation;
 
 		// Avoids dividing by a near-zero volume.
 		if (Mathf.Abs(volumeApprox) > 0.01f) {

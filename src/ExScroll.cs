@@ -57,7 +57,7 @@ public class ExScroll : MonoBehaviour {
 	private float smoothDragOffset = 0.1f;
 
 	private float maxSpeed = 20f;
-	private int mouseStartArea = -1;
+	private int scrollFingerId = -1;
 	
 	public int pressIndex = -1;
 	
@@ -91,9 +91,9 @@ public class ExScroll : MonoBehaviour {
 		float pastTime = preTime[first] - LONGEST_PAST_TIME;
 		// Walk back from the newest sample while samples are within 0.8 s of it, stopping before
 		// wrapping onto the newest slot again.
-		for (int temp = second - 1 > -1 ? second - 1 : NUM_PAST -1; preTime[temp] >= pastTime && temp != first;) {
-			second = temp;
-			temp = second - 1 > -1 ? second - 1 : NUM_PAST -1;
+		for (int older = second - 1 > -1 ? second - 1 : NUM_PAST -1; preTime[older] >= pastTime && older != first;) {
+			second = older;
+			older = second - 1 > -1 ? second - 1 : NUM_PAST -1;
 		}
 		// Samples from second to first inclusive, wrapping: first=2, second=8 gives (2-8+10)%10+1
 		// = 5.
@@ -250,13 +250,13 @@ public class ExScroll : MonoBehaviour {
 				// Only a touch that begins inside activeArea claims the scroller. Its fingerId is
 				// kept so that other fingers are ignored.
 				if(activeArea.Contains(pos)) {
-					mouseStartArea = touch.fingerId;
+					scrollFingerId = touch.fingerId;
 					isSelect = false;
 				}
             }
 
             //手指在同一个区域拖动
-			if(mouseStartArea == touch.fingerId) {
+			if(scrollFingerId == touch.fingerId) {
 				touched = true;
 				
 				if (touch.phase == TouchPhase.Began) {
@@ -285,7 +285,7 @@ public class ExScroll : MonoBehaviour {
 					// Snap target is the nearest whole item; the release velocity drives the fling
 					// below.
 					currentValue = Mathf.Round(smoothValue);
-					mouseStartArea = -1;
+					scrollFingerId = -1;
 				}
 			}
 

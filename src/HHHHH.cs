@@ -18,8 +18,7 @@ public class HHHHH : MonoBehaviour {
 		if (GUI.Button (new Rect (30, 30, 100, 40), "CLICK ME")) 
 		{
 			// Calls Java getNumber on the current activity and shows its int in guiText.
-			int a = (int)currentActivity.Call<int> ("getNumber");
-			guiText.text = a.ToString ();
+			guiText.text = currentActivity.Call<int> ("getNumber").ToString ();
 		}
 	}
 

@@ -11,8 +11,8 @@ public class ImageScale : MonoBehaviour {
 	/// 1.5).
 	/// </summary>
 	public static void init() {
-		float width = (float)Screen.width;
-		float height = (float)Screen.height;
+		float width = Screen.width;
+		float height = Screen.height;
 		
 		// 缩放：我的屏幕像素在标准屏幕像素中的比例
 		screenScale.x = width / STANDARD_SCREEN_WIDTH;

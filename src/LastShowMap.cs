@@ -18,6 +18,6 @@ public class LastShowMap : MonoBehaviour {
 
 	void Update ()
 	{ 
-	  transform.Rotate(Vector3.up ,(float)30* Time.deltaTime,Space.World);	
+	  transform.Rotate(Vector3.up ,30f* Time.deltaTime,Space.World);	
 	}
 }

@@ -18,8 +18,8 @@ public class OptionsParAdjust : MonoBehaviour {
 	
 	Vector2 startPosition ;
 	Rect rect ;
-	Rect tempRect ;
-	Rect tempRect1 ;
+	Rect handleRect ;
+	Rect fillRect ;
 	
 	float time ;
 	
@@ -32,8 +32,7 @@ public class OptionsParAdjust : MonoBehaviour {
 		largestLen = (int) (325f / screenScaleRec.x ) ;
 		
 		//2 init Slider
-		int type = GameData.ReadControlType() ;
-		InitSlider(type) ;
+		InitSlider(GameData.ReadControlType()) ;
 	}
 	
 	void InitScale() {
@@ -127,13 +126,11 @@ public class OptionsParAdjust : MonoBehaviour {
 		if(id < 2)
 			GameData.SaveMusic(saveValue , id );
 		else if(id < 3) {
-			int type = GameData.ReadControlType() ;
-			GameData.SaveSenstive(saveValue , type );
+			GameData.SaveSenstive(saveValue , GameData.ReadControlType() );
 		} else{
 			GameData.SaveQualitySet(saveValue);
 			if(saveValue < 72 ) {
-				int ctype = GameData.ReadControlType() ;
-				InitSlider(ctype) ;
+				InitSlider(GameData.ReadControlType()) ;
 			}
 				
 		}
@@ -179,7 +176,7 @@ public class OptionsParAdjust : MonoBehaviour {
 						startPosition = touch.position ;
 						rect = touchObject.guiTexture.pixelInset ;
 						
-						tempRect = rect ;
+						handleRect = rect ;
 						
 						break ;
 					}
@@ -188,20 +185,20 @@ public class OptionsParAdjust : MonoBehaviour {
 				
 			} else if( touch.phase == TouchPhase.Moved && touch.fingerId == fingerId ) {
 				
-				tempRect.x = GetValue(sliderID , touch) ;
+				handleRect.x = GetValue(sliderID , touch) ;
 				
-				touchObject.guiTexture.pixelInset = tempRect;
+				touchObject.guiTexture.pixelInset = handleRect;
 				
-				tempRect1 = SliderValueBk[sliderID].guiTexture.pixelInset ;
+				fillRect = SliderValueBk[sliderID].guiTexture.pixelInset ;
 				
 				// The fill bar ends where the handle is. The value is saved on every move, so
 				// releasing the finger needs no extra step.
-				tempRect1.width = tempRect.x ;
+				fillRect.width = handleRect.x ;
 				
-				SliderValueBk[sliderID].guiTexture.pixelInset = tempRect1;
+				SliderValueBk[sliderID].guiTexture.pixelInset = fillRect;
 				
 				//save Temp
-				SaveAdjust(sliderID , tempRect.x ) ;
+				SaveAdjust(sliderID , handleRect.x ) ;
 				
 			} else if( touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled ) {
 				if(touch.fingerId == fingerId )

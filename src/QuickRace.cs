@@ -79,24 +79,22 @@ public class QuickRace : EventState {
 	//For Select Mode
 	void TouchEventMode() {
 		
-		int count = Input.touchCount ;
-		
 		// -1 means no mode button is under the touch. Any touch phase counts, so dragging across
 		// the buttons switches the mode. The sound plays only on a change.
-		int tempMode = -1;
+		int touchedMode = -1;
 		
-		if(count == 1) {
+		if(Input.touchCount == 1) {
 			for(int i = 0 ; i < MAX_GAME_MODE ; i ++ ) { //detector click any mode button
 				if(inArea( Input.touches[0].position , UIQuickRaceModeTexture[i] )) {
-					tempMode = i ;
+					touchedMode = i ;
 					break ;
 				}
 			}
 		}
 		
-		if(tempMode != selectGameMode && tempMode != -1 ) {
+		if(touchedMode != selectGameMode && touchedMode != -1 ) {
 			
-			selectGameMode = tempMode ;
+			selectGameMode = touchedMode ;
 			AudioController.playSound(AUDIO_NAME.OtherButtonPress);
 			ChangeTexture(selectGameMode) ;
 		}
@@ -104,9 +102,9 @@ public class QuickRace : EventState {
 	
 	IEnumerator RandomGameMode(float time) {
 		
-		float nowTime = Time.time ;
+		float startTime = Time.time ;
 		while(true) {
-			if(Time.time - nowTime > time ) 
+			if(Time.time - startTime > time ) 
 				break ;
 			
 			yield return new WaitForSeconds(0.2f);

@@ -40,7 +40,7 @@ public class SpringScroll : MonoBehaviour
 
     private bool touched = false;
 	
-	private int mouseStartArea = -1;
+	private int scrollFingerId = -1;
 	
 	public Rect imgRect;
 	public Rect pixel;
@@ -69,12 +69,12 @@ public class SpringScroll : MonoBehaviour
 	private float[] preTime = new float[] { -1f, -1f, -1f, -1f, -1f };
 	private float LONGEST_PAST_TIME = 0.2f;
 	
-	private float tempVelocity;
+	private float springVelocity;
 	
 	public float startSpringPosition;
 	public float endSpringPosition;
 	
-	private float temp2Velocity;
+	private float inertiaDampVelocity;
 	private float t;
 	
 	/// <summary>
@@ -107,10 +107,10 @@ public class SpringScroll : MonoBehaviour
 			past = (past - 1 > -1) ? (past - 1) : NUM_PAST - 1;
 		}
 		
-		int num = (currentOne - past + NUM_PAST) % NUM_PAST + 1;
+		int sampleCount = (currentOne - past + NUM_PAST) % NUM_PAST + 1;
 		
 		// One sample gives no time span, and returning here also avoids dividing by zero.
-		if (num < 2)
+		if (sampleCount < 2)
 		{
 			return 0f;
 		}
@@ -136,11 +136,11 @@ public class SpringScroll : MonoBehaviour
 
     void InitScreenScale()
     {
-        float screenWidth = (float)Screen.width;    //获取设备宽度
-        float screenHeight = (float)Screen.height;  //获取设备高度
+        float screenWidth = Screen.width;    //获取设备宽度
+        float screenHeight = Screen.height;  //获取设备高度
 		
-		screenScale.x = (float)screenWidth / 800.0f;
-        screenScale.y = (float)screenHeight / 480.0f;
+		screenScale.x = screenWidth / 800.0f;
+        screenScale.y = screenHeight / 480.0f;
 	}
 
 	public void Init()
@@ -168,19 +168,19 @@ public class SpringScroll : MonoBehaviour
 
 	private float GetAvgValue(float[] arr)
     {
-		float returnAvg = 0;
+		float sum = 0;
         for (int i = 0; i < arr.Length; i++)
         {
-			returnAvg += arr[i];
+			sum += arr[i];
 		}
 		
         if (arr.Length == 5)    
         {
-			return returnAvg * 0.2f;    // 5的倒数
+			return sum * 0.2f;    // 5的倒数
 		}
         else
         {
-			return returnAvg / arr.Length;
+			return sum / arr.Length;
 		}
 	}
 	
@@ -218,7 +218,7 @@ public class SpringScroll : MonoBehaviour
             {
 				isActive = true;
 				// Only the finger that began inside activeArea drives the scroll until it lifts.
-				mouseStartArea = touch.fingerId;
+				scrollFingerId = touch.fingerId;
 			}
 			
 			Vector2 touchPos = touch.position;
@@ -230,7 +230,7 @@ public class SpringScroll : MonoBehaviour
 				touchStartPos = Screen.height - touchPos.y;
 			}
 			
-            if (mouseStartArea == touch.fingerId) 
+            if (scrollFingerId == touch.fingerId) 
             {
 				touched = true;
 				//检测是否在滚动一开始
@@ -283,7 +283,7 @@ public class SpringScroll : MonoBehaviour
 						currentValue = startSpringPosition;
 					}
 					
-					mouseStartArea = -1;
+					scrollFingerId = -1;
 					
 					dragVelocity = velocity = GetCurrentVeloity();
 					t=0;
@@ -313,7 +313,7 @@ public class SpringScroll : MonoBehaviour
         {
 			
 			// Inertia decays to 0 with a 0.6 s smoothing time, capped at maxSpeed.
-			velocity = Mathf.SmoothDamp( velocity, 0, ref temp2Velocity, 0.6f, (float)maxSpeed, Time.deltaTime);
+			velocity = Mathf.SmoothDamp( velocity, 0, ref inertiaDampVelocity, 0.6f, maxSpeed, Time.deltaTime);
 			
 			smoothValue = smoothValue - ( velocity * Time.deltaTime );
 			currentValue = smoothValue;	//smoothValue;
@@ -345,7 +345,7 @@ public class SpringScroll : MonoBehaviour
 			
 			// Steps by real time since the previous MyUpdate, so it ignores Time.timeScale.
 			// MyUpdate must run every frame, or the first call after a gap makes a large step.
-			smoothValue = Mathf.SmoothDamp ( smoothValue, currentValue, ref tempVelocity, 0.2f, (float)maxSpeed, Time.realtimeSinceStartup - realtimeStamp);
+			smoothValue = Mathf.SmoothDamp ( smoothValue, currentValue, ref springVelocity, 0.2f, maxSpeed, Time.realtimeSinceStartup - realtimeStamp);
 		}
 		
 		realtimeStamp = Time.realtimeSinceStartup;

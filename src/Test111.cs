@@ -14,8 +14,7 @@ public class Test111 : MonoBehaviour {
 		if (current == null) {
 						guiText.text="123455677888";
 		} else {
-			int tmpResult=current.Call<int>("signIn");
-			guiText.text=tmpResult.ToString();
+			guiText.text=current.Call<int>("signIn").ToString();
 		}
 	}
 	

@@ -24,7 +24,7 @@ public class UISelectEventControl : EventState
 	{
 		int cp = 0;
 		for(int topic = 0; topic < GameManager.CARRER_MAX_TOPIC; topic++){
-			for(int index = 0; index < (int)GameManager.careerModeLevel[topic]; index++){
+			for(int index = 0; index < GameManager.careerModeLevel[topic]; index++){
 				if(GameData.ReadLevelGetGrade(topic, index) < 3){
 					cp += 3 - GameData.ReadLevelGetGrade(topic, index);
 				}

@@ -49,7 +49,7 @@ public class UserInputControl : MonoBehaviour {
   private bool isLeftTouch ;
   private bool isRightTouch ;
 
-  private float tempVelocity ;
+  private float steerVelocity ;
 
     private void ChangeControl()
     {
@@ -97,8 +97,7 @@ public class UserInputControl : MonoBehaviour {
         GameManager.currentType = (GameManager.ControlType)GameData.ReadControlType();//每次打开游戏从存储文件中读取控制方式。
         motoSteer = 0;
         ChangeControl();
-      int v =   GameData.ReadControlType();
-        GameData.ReadSenstive(v);
+        GameData.ReadSenstive(GameData.ReadControlType());
 
     }
     public void setTouchEvent()
@@ -171,7 +170,7 @@ public class UserInputControl : MonoBehaviour {
                     {
                         motoSteer = 0;
                     }
-                    motoSteer = Mathf.SmoothDamp(motoSteer, -1f, ref tempVelocity, 0.2f);
+                    motoSteer = Mathf.SmoothDamp(motoSteer, -1f, ref steerVelocity, 0.2f);
                     motoSteer = Mathf.Clamp(motoSteer,-1f,1f);
                 }
                 else if (!isLeftTouch && isRightTouch)
@@ -180,14 +179,14 @@ public class UserInputControl : MonoBehaviour {
                     {
                         motoSteer = 0;
                     }
-                    motoSteer = Mathf.SmoothDamp(motoSteer, 1f, ref tempVelocity, 0.2f);
+                    motoSteer = Mathf.SmoothDamp(motoSteer, 1f, ref steerVelocity, 0.2f);
                     motoSteer = Mathf.Clamp(motoSteer,-1f,1f);
 
                 }
                 else
                 {
                    motoSteer = Mathf.Clamp(motoSteer,-1f,1f);
-                    motoSteer = Mathf.SmoothDamp(motoSteer,0,ref tempVelocity,Time.deltaTime);
+                    motoSteer = Mathf.SmoothDamp(motoSteer,0,ref steerVelocity,Time.deltaTime);
                 }
         }
         else
@@ -283,16 +282,16 @@ public class UserInputControl : MonoBehaviour {
         }
         preMotoSteer = motoSteer;
 
-        float tempX = (GameManager.controlSensitive-0.5f)*0.4f+0.5f;
-        tempX *= 0.6f;
+        float steerScale = (GameManager.controlSensitive-0.5f)*0.4f+0.5f;
+        steerScale *= 0.6f;
         if(motoSteer > 0)
         {
-            motoSteer = ((1+motoSteer)*(1+motoSteer)*(1+motoSteer)-1)*tempX;
+            motoSteer = ((1+motoSteer)*(1+motoSteer)*(1+motoSteer)-1)*steerScale;
         }
         else if(motoSteer < 0)
         {
             motoSteer =   - motoSteer;
-            motoSteer = - ((1+motoSteer)*(1+motoSteer)*(1+motoSteer)-1)*tempX;
+            motoSteer = - ((1+motoSteer)*(1+motoSteer)*(1+motoSteer)-1)*steerScale;
         }
 
         motoSteer = Mathf.Clamp(motoSteer,-1,1);

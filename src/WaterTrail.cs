@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class WaterTrail : MonoBehaviour
 {
-    Vector3 tempVector;
+    Vector3 trailPosition;
     ImprovedTrail mTrail;
     private Transform cameraTrs;
     public MotorBoatControl MotorBoatControlScript;
@@ -15,8 +15,7 @@ public class WaterTrail : MonoBehaviour
 
     private bool isPerformaceWaterSplash()
     {
-        int temp = Performance.getPerformanceValue();
-        if (temp < 250 || Vector3.SqrMagnitude(cameraTrs.position - motorTransform.position) > 10000)
+        if (Performance.getPerformanceValue() < 250 || Vector3.SqrMagnitude(cameraTrs.position - motorTransform.position) > 10000)
         {
             return false;
         }
@@ -25,16 +24,16 @@ public class WaterTrail : MonoBehaviour
 	// Update is called once per frame
     void Update()
     {
-        tempVector = motorTransform.position;
+        trailPosition = motorTransform.position;
         mTrail.enabled  = isPerformaceWaterSplash();
 
 		mTrail.alpha = Mathf.Clamp01(MotorBoatControlScript.motorSpeed /MotorBoatControlScript.topSpeed);
-		if(tempVector.y > 0.5)
+		if(trailPosition.y > 0.5)
 		{
 			mTrail.alpha = 0;
 		}
-        tempVector.y = 0.2f;
+        trailPosition.y = 0.2f;
 
-        transform.position = tempVector;
+        transform.position = trailPosition;
     }
 }
