@@ -13,9 +13,9 @@ public class AnimationControl : MonoBehaviour
 	
 	private float speed = 1f;
 	
-	private bool isTrue;
+	private bool towardLargerX;
 	
-	private bool flag = false;
+	private bool returning = false;
 	
 	private float currentx;
 	
@@ -24,7 +24,7 @@ public class AnimationControl : MonoBehaviour
 	void Awake ()
 	{
 		// The direction is taken once; true means moving toward a larger x.
-		isTrue = start.localPosition.x < end.localPosition.x;
+		towardLargerX = start.localPosition.x < end.localPosition.x;
 		currentx = start.localPosition.x;
 		length = Mathf.Abs(end.localPosition.x - start.localPosition.x);
 		// Speed in local units per second, so one leg takes time seconds. For example, a length of
@@ -34,13 +34,13 @@ public class AnimationControl : MonoBehaviour
 	
 	void Update () 
 	{
-		if(isTrue)
+		if(towardLargerX)
 		{
-			if(currentx < end.localPosition.x && !flag )
+			if(currentx < end.localPosition.x && !returning )
 			{
 				currentx += Time.deltaTime * speed;
 			}
-			else if(currentx > start.localPosition.x && flag)
+			else if(currentx > start.localPosition.x && returning)
 			{
 				currentx -= Time.deltaTime * speed;
 			}
@@ -48,22 +48,22 @@ public class AnimationControl : MonoBehaviour
 			{
 				// At either end the direction flips; the position may overshoot by one frame's
 				// step.
-				flag = !flag;
+				returning = !returning;
 			}
 		}
 		else
 		{
-			if(currentx > end.localPosition.x && !flag )
+			if(currentx > end.localPosition.x && !returning )
 			{
 				currentx -= Time.deltaTime * speed;
 			}
-			else if(currentx < start.localPosition.x && flag)
+			else if(currentx < start.localPosition.x && returning)
 			{
 				currentx += Time.deltaTime * speed;
 			}
 			else 
 			{
-				flag = !flag;
+				returning = !returning;
 			}
 		}
 		

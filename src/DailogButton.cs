@@ -197,13 +197,13 @@ public class DailogButton : MonoBehaviour
 
     IEnumerator WaitSendMessage()
     {
-        float t = duration;
+        float delay = duration;
         //应该是当时间停止的情况下 不等待点击结束
         if (Time.timeScale < 0.01f)
         {
-            t = 0f;
+            delay = 0f;
         }
-        yield return new WaitForSeconds(t);
+        yield return new WaitForSeconds(delay);
 
         // The receiving method is this object's name plus suffix, so renaming the object changes
         // which handler runs; with DontRequireReceiver a missing handler is silently ignored.

@@ -13,7 +13,7 @@ public class DestoryMyself : MonoBehaviour
 	//声明粒子动画
 	private ParticleAnimator particleAnimator;
 	//声明并初始化三维向量
-	private Vector3 tempVector3= Vector3.zero;
+	private Vector3 force= Vector3.zero;
 
 	/// <summary>
 	/// Fetched here so the isLeft overload can flip the force even before Start runs.
@@ -85,11 +85,11 @@ public class DestoryMyself : MonoBehaviour
 		{
 		    // The flipped force stays on the animator, so every isLeft call reverses it again: two
 		    // left calls in a row give the original direction.
-		    tempVector3= particleAnimator.force  ;
+		    force= particleAnimator.force  ;
 			//将作用力的x分量取反
-		    tempVector3.x = -tempVector3.x ;
+		    force.x = -force.x ;
 			//设置粒子动画的作用力
-		    particleAnimator.force = tempVector3 ;
+		    particleAnimator.force = force ;
 		}
 	}
 	

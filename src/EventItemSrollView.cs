@@ -61,14 +61,14 @@ public class EventItemSrollView : SpringScroll
 	
 	bool inArea(Vector2 position, GameObject mArea)
 	{
-		Rect iof = mArea.guiTexture.GetScreenRect();
-    	return position.x > iof.xMin && position.x < iof.xMax && position.y > iof.yMin && position.y < iof.yMax;
+		Rect rect = mArea.guiTexture.GetScreenRect();
+    	return position.x > rect.xMin && position.x < rect.xMax && position.y > rect.yMin && position.y < rect.yMax;
 	}
 	
 	bool inAreaNormal(Vector2 position, GameObject mArea)
 	{
-		Rect iof = mArea.guiTexture.GetScreenRect();
-   		return position.x > iof.xMin && position.x < iof.xMax && position.y > iof.yMin && position.y < iof.yMax;
+		Rect rect = mArea.guiTexture.GetScreenRect();
+   		return position.x > rect.xMin && position.x < rect.xMax && position.y > rect.yMin && position.y < rect.yMax;
 	}
 	
 	bool isContainObject()
@@ -205,30 +205,30 @@ public class EventItemSrollView : SpringScroll
 	void UpdateSlider()
 	{
 		float maxSliderWidth = 600;//600 = width in the scene
-		Rect tacho = OrginPixelInset;
-		float maxDimId = screenScale.x * maxSliderWidth;
+		Rect sliderInset = OrginPixelInset;
+		float scaledMaxWidth = screenScale.x * maxSliderWidth;
 		
 		// At 1 the scroll sits at the start spring and at 0 at the end spring; values outside 0 to
 		// 1 mean it is overscrolled.
 		float relvalue = (endSpringPosition-smoothValue)/(endSpringPosition-startSpringPosition);
 		float normvalue = Mathf.Clamp01(relvalue);
 		
-		tacho.x = (1f-normvalue)*maxDimId;
+		sliderInset.x = (1f-normvalue)*scaledMaxWidth;
 		
-		// On overscroll the bar shrinks by the overshoot. For example, a relvalue of -0.2 gives ff
-		// = 0.8, which cuts the width by 20% and moves x by the lost part.
+		// On overscroll the bar shrinks by the overshoot. For example, a relvalue of -0.2 gives
+		// widthFactor = 0.8, which cuts the width by 20% and moves x by the lost part.
 		if(relvalue - normvalue < -0.0001f)
 		{
-			float ff = 1f + (relvalue - normvalue);
-			tacho.x += tacho.width*(1-ff);
-			tacho.width *= ff;
+			float widthFactor = 1f + (relvalue - normvalue);
+			sliderInset.x += sliderInset.width*(1-widthFactor);
+			sliderInset.width *= widthFactor;
 		}
 		else if(relvalue - normvalue >0.0001f)
 		{
-			float ff = 1f - (relvalue - normvalue);
-			tacho.width *= ff;
+			float widthFactor = 1f - (relvalue - normvalue);
+			sliderInset.width *= widthFactor;
 		}
-		Slider.guiTexture.pixelInset = tacho;
+		Slider.guiTexture.pixelInset = sliderInset;
 	}
 	
 	void Update()

@@ -19,7 +19,7 @@ public class ExQuickRaceSelectScenceScrollView : ExScroll {
 
 	public GameObject UIQuickRaceScenceSelect;
 	
-	float time = 0;
+	float lastLockedTipTime = 0;
 	private int center;
 	Rect Scale(Rect dscale, Rect sscale)
 	{
@@ -35,9 +35,9 @@ public class ExQuickRaceSelectScenceScrollView : ExScroll {
 				QuickRaceGoButton.setEnable(false);
 				// The locked-track message shows at most once every 3 seconds, however often a
 				// locked item is pressed.
-				if (Time.time - time > 3f) {
+				if (Time.time - lastLockedTipTime > 3f) {
 					AndroidManger.ShowTotal("Play career mode to unlock stage");
-					time = Time.time;
+					lastLockedTipTime = Time.time;
 				}
 			}
 		}			
@@ -201,12 +201,12 @@ public class ExQuickRaceSelectScenceScrollView : ExScroll {
 				// The integer Random.Range excludes its upper bound. The result therefore stays
 				// within the unlocked range checked in Press.
 				currentValue = smoothValue = Random.Range(0,finalUnlockTopicNum+2+1);
-				int pressIndex = Mathf.RoundToInt(MOD(currentValue));
-				if (pressIndex < 0) pressIndex += itemsLen;
-				else if (pressIndex > itemsLen - 1) pressIndex -= itemsLen;
+				int rolledIndex = Mathf.RoundToInt(MOD(currentValue));
+				if (rolledIndex < 0) rolledIndex += itemsLen;
+				else if (rolledIndex > itemsLen - 1) rolledIndex -= itemsLen;
 				isRollState = false;
 				TouchEvent(true);
-				Press(ScrollViewItemColum[pressIndex], pressIndex, true);
+				Press(ScrollViewItemColum[rolledIndex], rolledIndex, true);
 			}
 		}
 		else {

@@ -69,9 +69,9 @@ public class FireCannonball : UnityEngine.MonoBehaviour {
         transform.rotation = initTransform.rotation;
         initpos = initTransform.position;
         initpos.y += 10f;
-        UnityEngine.Vector3 temp =  initTransform.forward*200f;
-        temp.y = 0;
-        initpos += temp;
+        UnityEngine.Vector3 ahead =  initTransform.forward*200f;
+        ahead.y = 0;
+        initpos += ahead;
        
         firstWatedPosition = initpos;
         isfirst = true;

@@ -150,7 +150,7 @@ public class GameInUIShowNum : MonoBehaviour {
 		}
 		Hide();
 		
-		int x;
+		int digit;
 		int iLen = strNum.Length;
 		int offset = 0;
 		if(align == NumberAlignment.Left) {	// 向左边靠
@@ -172,9 +172,9 @@ public class GameInUIShowNum : MonoBehaviour {
 				new Vector3((offset + i) * meshPools[i].bounds.size.x, 0, 0); // 坐标偏移, 突出变化的数字
 			// 面板上的依次顺序是从0-9,然后是"-",最后才是"fps",对数字'0'-'9'用x确定在大图中的坐标
 			if(strNum[i] > '/' && strNum[i] < ':') {
-				x = System.Int32.Parse(strNum[i].ToString());
+				digit = System.Int32.Parse(strNum[i].ToString());
 				// Example: digit 7 with StartPosition.x 0 and cell width 32 gives x = 224.
-				UIImageRect.x = StartPosition.x + x * UIImageRect.width;
+				UIImageRect.x = StartPosition.x + digit * UIImageRect.width;
 			} else if(strNum[i] == 'm') {
 				// fps
 				UIImageRect.x = StartPosition.x + 11 * UIImageRect.width;
@@ -205,7 +205,7 @@ public class GameInUIShowNum : MonoBehaviour {
 		}
 		Hide();
 		
-		int x;
+		int digit;
 		int iLen = strNum.Length;
 		int offset = 0;
 		if(align == NumberAlignment.Left) {	// 向左边靠
@@ -224,8 +224,8 @@ public class GameInUIShowNum : MonoBehaviour {
 				new Vector3((offset + i) * meshPools[i].bounds.size.x, 0, 0); // 坐标偏移, 突出变化的数字
 			// 面板上的依次顺序是从0-9,然后是"-",最后才是"fps",对数字'0'-'9'用x确定在大图中的坐标
 			if(strNum[i] > '/' && strNum[i] < ':') {
-				x = System.Int32.Parse(strNum[i].ToString());
-				UIImageRect.x = StartPosition.x + x * UIImageRect.width;
+				digit = System.Int32.Parse(strNum[i].ToString());
+				UIImageRect.x = StartPosition.x + digit * UIImageRect.width;
 			} else if(strNum[i] == 'm') {
 				// fps
 				UIImageRect.x = StartPosition.x + 11 * UIImageRect.width;

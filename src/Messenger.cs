@@ -5,7 +5,7 @@ public static class Messenger
 {    
 		
 	private static Dictionary<string,System.Delegate> eventTable = new Dictionary<string,System.Delegate>();
-	private static List<EventState> list = new List<EventState>();
+	private static List<EventState> listeners = new List<EventState>();
 	private static ScenceState currentSate = ScenceState.NULL_STATE;
 	private static ScenceState preState = ScenceState.NULL_STATE;
 	public static ScenceState GetCurrentState()
@@ -20,17 +20,17 @@ public static class Messenger
 	
 	public static void AddListener (EventState state) 
 	{
-		if (!list.Contains(state))
+		if (!listeners.Contains(state))
 		{
-			list.Add (state);
+			listeners.Add (state);
 		}
 	}
 	
 	public static void RemoveListener (EventState state) 
 	{
-		if (list.Contains(state))
+		if (listeners.Contains(state))
 		{
-			list.Remove (state);
+			listeners.Remove (state);
 		}
 	}
 
@@ -51,10 +51,10 @@ public static class Messenger
 		}
 	
 		// Each listener gets exit then enter before the next is notified.
-		for (int i = 0; i < list.Count; i++)
+		for (int i = 0; i < listeners.Count; i++)
 		{
-			list[i].ExitState(currentSate);
-			list[i].EnterState(state);
+			listeners[i].ExitState(currentSate);
+			listeners[i].EnterState(state);
 		}
 		// Tips, options and help overlays are never saved as the previous state, so EnterPreState
 		// skips them.
@@ -73,17 +73,17 @@ public static class Messenger
 	
 	public static void ExitState(ScenceState state)
 	{
-		for (int i = 0; i < list.Count; i++)
+		for (int i = 0; i < listeners.Count; i++)
 		{
-			list[i].ExitState(state);
+			listeners[i].ExitState(state);
 		}
 	}
 
 	public static void ChangePerformanceValue (int iValue)
 	{
-		for (int i = 0; i < list.Count; i++)
+		for (int i = 0; i < listeners.Count; i++)
 		{
-			list[i].ChangePerformanceValue(iValue);
+			listeners[i].ChangePerformanceValue(iValue);
 		}
 	}
 }

@@ -38,7 +38,7 @@ public class MySingleTouchPointButton : MonoBehaviour {
 	 /// Starting at -1 lets the first click through, because realtimeSinceStartup minus -1 is
 	 /// always at least one second.
 	 /// </summary>
-	 private float presClickTime = -1;
+	 private float lastClickTime = -1;
 	 
 	    public static bool isDialogState = false;
     public enum ActiveState:int{
@@ -160,12 +160,12 @@ public class MySingleTouchPointButton : MonoBehaviour {
     private void OnClick ()
     {
 		//这里防止短时间双击
-		if (Time.realtimeSinceStartup - presClickTime < .25f){
+		if (Time.realtimeSinceStartup - lastClickTime < .25f){
 			return;
 		}
 		// Timed on real time, so the 0.25 s gap holds even when the game is paused or slowed. The
 		// sound in Update still plays for a tap that is suppressed here.
-		presClickTime = Time.realtimeSinceStartup;
+		lastClickTime = Time.realtimeSinceStartup;
 		
         if (ReciveMessage!=null)
         {

@@ -254,10 +254,10 @@ public class MySingleTouchPointSpecialButton : MonoBehaviour
     {
         // Scaled WaitForSeconds would not finish while the game is paused, so the delay is skipped
         // when timeScale is about zero.
-        float t = duration;
+        float delay = duration;
         if (Time.timeScale < 0.01f)
-            t = 0;
-        yield return new WaitForSeconds(t);
+            delay = 0;
+        yield return new WaitForSeconds(delay);
         // E.g. an object named "OptionsBackButtonUI" calls "OptionsBackButtonUIOnClick" on the
         // receiver; a missing method is ignored.
         functionName = gameObject.name + suffix;

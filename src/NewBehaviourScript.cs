@@ -3,7 +3,7 @@ using UnityEngine;
 public class NewBehaviourScript : MonoBehaviour
 {
     static  Material lineMaterial;
-	int index;
+	int renderCount;
     
 	static void CreateLineMaterial()
 	{
@@ -25,9 +25,9 @@ public class NewBehaviourScript : MonoBehaviour
 		
     void  OnPostRender()
     {	
-		index++;
+		renderCount++;
 		// The lines are drawn only on every fifth rendered frame.
-		if(index %5 != 0)
+		if(renderCount %5 != 0)
 		{
 			return;
 		}

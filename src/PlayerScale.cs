@@ -3,14 +3,14 @@ using UnityEngine;
 public class PlayerScale : MonoBehaviour {
 
 	public 	Camera UICamera;
-	private Vector3 temp;
+	private Vector3 screenPoint;
 	private float 	width = 800f;
 	public float 	scale = 1f;
 
 	// Use this for initialization
 	void Awake () {
-		temp = new Vector3(.1380f * Screen.width,.62645835f*Screen.height, 1.5f) ;
-		transform.position = UICamera.ScreenToWorldPoint(temp);
+		screenPoint = new Vector3(.1380f * Screen.width,.62645835f*Screen.height, 1.5f) ;
+		transform.position = UICamera.ScreenToWorldPoint(screenPoint);
 	}
 	
 	void Start () {
@@ -22,9 +22,9 @@ public class PlayerScale : MonoBehaviour {
 
 		// Recomputed each frame to follow screen resizes; at 800x600 the point is (110.4, 375.9),
 		// 1.5 units from camera.
-		temp = new Vector3 (.1380f * Screen.width,.62645835f*Screen.height, 1.5f);
+		screenPoint = new Vector3 (.1380f * Screen.width,.62645835f*Screen.height, 1.5f);
 		
-		transform.position = UICamera.ScreenToWorldPoint (temp);
+		transform.position = UICamera.ScreenToWorldPoint (screenPoint);
 	
 	}
 	

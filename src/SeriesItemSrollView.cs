@@ -295,51 +295,51 @@ const int orginlen = 8 ;
 	
 	void UpdateSlider(){
 		 //1 update the state
-		 float temp_ScreenWidth = 600f ;
+		 float trackLayoutWidth = 600f ;
 		 
-		 Rect temp_rect = OrginPixelInset ;
+		 Rect sliderRect = OrginPixelInset ;
 		 
 		 // Track length is 600 layout pixels scaled by screenScale.x.
-		 float srollviewlen = screenScale.x * temp_ScreenWidth ;
+		 float srollviewlen = screenScale.x * trackLayoutWidth ;
 		 
 		 //2 check procedurep1
 		 float progressValue = (endSpringPosition - smoothValue)/ (endSpringPosition - startSpringPosition);
 		 
 		 // Progress is 1 at the start spring position and 0 at the end. With start 0, end 7 and
 		 // smoothValue 3.5, the thumb sits at half the track.
-		 float Clamp1 = Mathf.Clamp01(progressValue); //if found
+		 float clampedProgress = Mathf.Clamp01(progressValue); //if found
 		 
-		 temp_rect.x = (1 - Clamp1 ) * srollviewlen ;
+		 sliderRect.x = (1 - clampedProgress ) * srollviewlen ;
 		 
 		 
 		 //check procedurep2
 		 
-		 if(progressValue - Clamp1 < -0.0001f)  {
+		 if(progressValue - clampedProgress < -0.0001f)  {
 			 
 			// Past the end, the thumb shrinks while its right edge stays fixed. A progress of -0.2
 			// leaves 80% width, never below 5%.
-			float Clamp2 = Mathf.Clamp(1f + (progressValue - Clamp1  ) , 0.05f ,1f) ;
+			float widthFraction = Mathf.Clamp(1f + (progressValue - clampedProgress  ) , 0.05f ,1f) ;
 			 
 			
 			
-			float width = temp_rect.width * (1f - Clamp2 ) ;
+			float width = sliderRect.width * (1f - widthFraction ) ;
 			
-			temp_rect.width *= Clamp2 ;
+			sliderRect.width *= widthFraction ;
 			
-			temp_rect.x += width ;
+			sliderRect.x += width ;
 			 
 			
-		} else if(progressValue - Clamp1 > 0.0001f) {
+		} else if(progressValue - clampedProgress > 0.0001f) {
 			// Before the start, the thumb shrinks from the right while staying at x = 0.
-			float Clamp2 = Mathf.Clamp(1f - (progressValue - Clamp1 ) ,0.05f,1f) ;
+			float widthFraction = Mathf.Clamp(1f - (progressValue - clampedProgress ) ,0.05f,1f) ;
 				
-			temp_rect.width *=  Clamp2 ;
+			sliderRect.width *=  widthFraction ;
 		} else {
 			//do nothing
 		}
 		
 		
-		 Slider.guiTexture.pixelInset = temp_rect ;
+		 Slider.guiTexture.pixelInset = sliderRect ;
 	}
 		
 	

@@ -3,7 +3,7 @@ using UnityEngine;
 public class ShowNirtolChange : MonoBehaviour {
 
 	public Material NitroRangeMaterial ;
-	float tVe ;
+	float progressVelocity ;
 	
 	void Start() {
 		
@@ -29,9 +29,9 @@ public class ShowNirtolChange : MonoBehaviour {
 		t = Mathf.Clamp01(t) ;
 		
 		
-		// The value is read back from the material each frame, and tVe carries the velocity
-		// between frames. The gauge closes on the target in about 0.3 s.
-		t = Mathf.SmoothDamp( tBefore , t , ref tVe , 0.3f ) ;
+		// The value is read back from the material each frame, and progressVelocity carries the
+		// velocity between frames. The gauge closes on the target in about 0.3 s.
+		t = Mathf.SmoothDamp( tBefore , t , ref progressVelocity , 0.3f ) ;
 		
 		NitroRangeMaterial.SetFloat( "_Progress" , t );
 		

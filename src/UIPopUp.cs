@@ -9,7 +9,7 @@ public class UIPopUp : OnlineEvent
 	public static bool isPop = false;
 	public GameObject TextTips;
 	
-	private float 	time;
+	private float 	openTime;
 	/// <summary>
 	/// Outside MainScene, this leaves any current online room, unpauses, and loads MainScene
 	/// through Loading in the online main state.
@@ -68,10 +68,10 @@ public class UIPopUp : OnlineEvent
 		{
 			animation.Play("UIPopUp");
 		}
-		time = Time.realtimeSinceStartup;
-		string name = AndroidManger.currentActivity.Call<string>("getInvitationName");
+		openTime = Time.realtimeSinceStartup;
+		string inviterName = AndroidManger.currentActivity.Call<string>("getInvitationName");
 		Regex reg = new Regex(nameRegex);
-		TextTips.guiText.text = reg.Replace(name,"?") + " is inviting to you a game!";
+		TextTips.guiText.text = reg.Replace(inviterName,"?") + " is inviting to you a game!";
 	}
 	/// <summary>
 	/// Replaces every character outside printable ASCII (space to tilde) with '?'. For example,
@@ -83,7 +83,7 @@ public class UIPopUp : OnlineEvent
 	{
 		// After 12 real seconds, plays the exit animation. If the game is paused, it closes at
 		// once instead.
-		if(Time.realtimeSinceStartup - time > 12)
+		if(Time.realtimeSinceStartup - openTime > 12)
 		{
 			if(Time.timeScale > 0.9f)
 			{

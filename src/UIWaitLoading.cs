@@ -4,15 +4,15 @@ public class UIWaitLoading : MonoBehaviour {
 
 	public Transform goObjectTrs;
 	public float startPositon = 0.44f;
-	private bool flag = true;
+	private bool movingRight = true;
 	public GameObject[] PointObject;
 	private int index;
 	private float[] aplha = {0.75f,0.45f,0.25f,0.15f,0.1f};
 
-	private Vector3 temp;
+	private Vector3 nextPosition;
 	void Start () {
 		index = 0;
-		temp = goObjectTrs.localPosition;
+		nextPosition = goObjectTrs.localPosition;
 		// Advances the slide every 0.15 seconds, starting at once.
 		InvokeRepeating("Repeat",0,0.15f);
 	}
@@ -29,23 +29,23 @@ public class UIWaitLoading : MonoBehaviour {
    
 	
 	void Repeat(){
-		if(flag){
-			goObjectTrs.localPosition = temp;
-			temp = goObjectTrs.localPosition;
-			temp.x += 0.03f;
+		if(movingRight){
+			goObjectTrs.localPosition = nextPosition;
+			nextPosition = goObjectTrs.localPosition;
+			nextPosition.x += 0.03f;
 			changeAlpha(index);
 			index++;
-			if(temp.x>0.55){
-				flag = false;
+			if(nextPosition.x>0.55){
+				movingRight = false;
 			}
 		}else{
-			goObjectTrs.localPosition = temp;
-			temp = goObjectTrs.localPosition;
-			temp.x -= 0.03f;
+			goObjectTrs.localPosition = nextPosition;
+			nextPosition = goObjectTrs.localPosition;
+			nextPosition.x -= 0.03f;
 			changeAlpha(index);
 			index--;
-			if(temp.x<=0.44){
-				flag = true;
+			if(nextPosition.x<=0.44){
+				movingRight = true;
 			}
 		}
 	}

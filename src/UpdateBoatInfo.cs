@@ -116,21 +116,21 @@ public class UpdateBoatInfo : MonoBehaviour {
 	/// fully upgraded.
 	/// </summary>
 	public void InitUpdateInfo(int motorType){
-		int temp = 0;
+		int level = 0;
 		currentMotorType = motorType;
 		// topspeed
-		temp = GameData.ReadMotorUpdateLevel(motorType,0);
+		level = GameData.ReadMotorUpdateLevel(motorType,0);
 
 		// Price grows with the square of the boat type: type 2 at level 1 costs 1000 + 200*4 =
 		// 1800.
-		int CurMoney = LevelMoney[temp] + 200 * (motorType * motorType);
+		int CurMoney = LevelMoney[level] + 200 * (motorType * motorType);
 			
 		UIUpdateBoatTopSpeedmoney.show('$' + CurMoney.ToString(), 9, SimplifyShowNum.NumberAlignment.Left);
 		
 		// Pips below the level show UpdateTexture1 (bought), the rest UpdateTexture2.
 		for(int i=0;i<UpdateBoatTopSpeedInfo.GetLength(0);i++)
 		{
-			if( i < temp){
+			if( i < level){
 				UpdateBoatTopSpeedInfo[i].guiTexture.texture = UpdateTexture1;
 			}else{
 				UpdateBoatTopSpeedInfo[i].guiTexture.texture = UpdateTexture2;
@@ -139,60 +139,60 @@ public class UpdateBoatInfo : MonoBehaviour {
 		// Re-enable first: the screen is reused across boat types, so a button disabled for a
 		// maxed boat would otherwise stay off.
 		UIUpdateBoatTopSpeedButton.setEnable(true);
-		if(temp > 3){
+		if(level > 3){
 			UIUpdateBoatTopSpeedButton.setEnable(false);
 			UIUpdateBoatTopSpeedmoney.Hide();
 		}
 		// acc
-		temp = GameData.ReadMotorUpdateLevel(motorType,1);
-		CurMoney = LevelMoney[temp] + 200 * (motorType * motorType);
+		level = GameData.ReadMotorUpdateLevel(motorType,1);
+		CurMoney = LevelMoney[level] + 200 * (motorType * motorType);
 		UIUpdateBoatACCmoney.show('$' + CurMoney.ToString(), 9, SimplifyShowNum.NumberAlignment.Left);
 		for(int i=0;i<UpdateBoatACCInfo.GetLength(0);i++)
 		{
-			if( i < temp){
+			if( i < level){
 				UpdateBoatACCInfo[i].guiTexture.texture = UpdateTexture1;
 			}else{
 				UpdateBoatACCInfo[i].guiTexture.texture = UpdateTexture2;
 			}
 		}
 		UIUpdateBoatACCButton.setEnable(true);
-		if(temp > 3){
+		if(level > 3){
 			UIUpdateBoatACCButton.setEnable(false);
 			UIUpdateBoatACCmoney.Hide();
 		}
 		
 		// handler
-		temp = GameData.ReadMotorUpdateLevel(motorType,2);
-		CurMoney = LevelMoney[temp] + 200 * (motorType * motorType);
+		level = GameData.ReadMotorUpdateLevel(motorType,2);
+		CurMoney = LevelMoney[level] + 200 * (motorType * motorType);
 		UIUpdateBoatHandingmoney.show('$' + CurMoney.ToString(), 9, SimplifyShowNum.NumberAlignment.Left);
 		for(int i=0;i<UpdateBoatHandlingInfo.GetLength(0);i++)
 		{
-			if( i < temp){
+			if( i < level){
 				UpdateBoatHandlingInfo[i].guiTexture.texture = UpdateTexture1;
 			}else{
 				UpdateBoatHandlingInfo[i].guiTexture.texture = UpdateTexture2;
 			}
 		}
 		UIUpdateBoatHandingButton.setEnable(true);
-		if(temp > 3){
+		if(level > 3){
 			UIUpdateBoatHandingButton.setEnable(false);
 			UIUpdateBoatHandingmoney.Hide();
 		}
 		
 		// boost
-		temp = GameData.ReadMotorUpdateLevel(motorType,3);
-		CurMoney = LevelMoney[temp] + 200 * (motorType * motorType);
+		level = GameData.ReadMotorUpdateLevel(motorType,3);
+		CurMoney = LevelMoney[level] + 200 * (motorType * motorType);
 		UIUpdateBoatBoostmoney.show('$' + CurMoney.ToString(), 9, SimplifyShowNum.NumberAlignment.Left);
 		for(int i=0;i<UpdateBoatBoostInfo.GetLength(0);i++)
 		{
-			if( i < temp){
+			if( i < level){
 				UpdateBoatBoostInfo[i].guiTexture.texture = UpdateTexture1;
 			}else{
 				UpdateBoatBoostInfo[i].guiTexture.texture = UpdateTexture2;
 			}
 		}
 		UIUpdateBoatBoostButton.setEnable(true);
-		if(temp > 3){
+		if(level > 3){
 			UIUpdateBoatBoostButton.setEnable(false);
 			UIUpdateBoatBoostmoney.Hide();
 		}
