@@ -39,7 +39,7 @@ public class DailogButton : MonoBehaviour
     public bool isEnable = true;           //是否可点击
     public ActiveState currentState = ActiveState.BLACK;  //按钮时最初的状态 默认为色调
     private int touchId = -1;                  //当前点击的id
-    private float presClickTime = -1.0f;        //按下的时间
+    private float lastClickTime = -1.0f;        //按下的时间
 
     void Start()
     {
@@ -181,12 +181,12 @@ public class DailogButton : MonoBehaviour
     void OnClick()
     {
         //防止重复点击
-        if ((Time.realtimeSinceStartup - presClickTime) < 0.25)
+        if ((Time.realtimeSinceStartup - lastClickTime) < 0.25)
         {
             return;
         }
 
-        presClickTime = Time.realtimeSinceStartup;
+        lastClickTime = Time.realtimeSinceStartup;
 
         //发动Message
         if (ReciveMessage != null)

@@ -122,12 +122,12 @@ public class MyButton : MonoBehaviour {
 		
     
 	IEnumerator WaitSendMessage(){
-        float t = 0.2f;
+        float delay = 0.2f;
         if (Time.timeScale<0.01f)
         {
-            t = 0f;
+            delay = 0f;
         }
-        yield return new WaitForSeconds (t);
+        yield return new WaitForSeconds (delay);
         // A button named "Play" calls PlayOnClick on the receiver. DontRequireReceiver means there
         // is no error if the receiver has no such method.
         functionName = gameObject.name +"OnClick";

@@ -176,12 +176,12 @@ public class MySingleTouchPointButton : MonoBehaviour {
         
         // The delay follows the press animation duration. While the game is paused, the message is
         // sent at once.
-        float t = duration;
+        float delay = duration;
         if (Time.timeScale<0.01f)
         {
-            t = 0f;
+            delay = 0f;
         }
-        yield return new WaitForSeconds (t);
+        yield return new WaitForSeconds (delay);
 		       // For example, "Back" plus suffix "OnClick" calls BackOnClick.
 		       functionName = gameObject.name + suffix;
 		       ReciveMessage.SendMessage(functionName, null, SendMessageOptions.DontRequireReceiver);

@@ -29,7 +29,7 @@ public class MySingleTouchPointSpecialButton : MonoBehaviour
     private int touchId = -1;
     private	Rect mScale;
     private bool isCacheEnable = false;
-    private float presClickTime = -1;
+    private float lastClickTime = -1;
 
 	private bool isInit;
 
@@ -239,9 +239,9 @@ public class MySingleTouchPointSpecialButton : MonoBehaviour
     /// </summary>
     private void OnClick()
     {
-        if (Time.realtimeSinceStartup - presClickTime < 0.25f)
+        if (Time.realtimeSinceStartup - lastClickTime < 0.25f)
             return;
-        presClickTime = Time.realtimeSinceStartup;
+        lastClickTime = Time.realtimeSinceStartup;
         if (ReciveMessage != null)
         {
             StartCoroutine(WaitSendMessage());

@@ -21,7 +21,7 @@ public class OptionsParAdjust : MonoBehaviour {
 	Rect handleRect ;
 	Rect fillRect ;
 	
-	float time ;
+	float lastLimitTipTime ;
 	
 	// Use this for initialization
 	void Start () {
@@ -147,8 +147,8 @@ public class OptionsParAdjust : MonoBehaviour {
 		// at most once every 3 seconds while the finger pushes past it.
 		if(sliderID == 3 && (1f * value / largestLen * 255f) > Performance.getMaxPerformacceValue() ) {
 			value = Performance.getMaxPerformacceValue() / 255f * largestLen ; 
-			if(Time.time - time > 3f ) {
-				time = Time.time ;
+			if(Time.time - lastLimitTipTime > 3f ) {
+				lastLimitTipTime = Time.time ;
 				AndroidManger.ShowTotal("Reach the best performance supported by your device") ;
 			}
 		}
